@@ -1,5 +1,4 @@
 using CAD_ZestawienieBlokow.Dane;
-using Gssoft.Gscad.Windows;
 using System;
 using System.Windows.Forms;
 

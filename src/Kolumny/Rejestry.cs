@@ -1,5 +1,6 @@
 using System;
 using Microsoft.Win32;
+using Registry = Microsoft.Win32.Registry;
 
 using Gssoft.Gscad.ApplicationServices;
 using Gssoft.Gscad.DatabaseServices;
@@ -10,7 +11,6 @@ using Gssoft.Gscad.Runtime;
 
 using Application = Gssoft.Gscad.ApplicationServices.Core.Application;
 
-using static CAD_ZestawienieBlokow.Utils.PomocnaZGc;
 
 namespace CAD_ZestawienieBlokow.Kolumny
 {

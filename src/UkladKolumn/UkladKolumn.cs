@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
-using CAD_ZestawienieBlokow.Bloki;
 using CAD_ZestawienieBlokow.Kolumny;
-using CAD_ZestawienieBlokow.Narzędzia;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using System.Windows;

@@ -185,24 +185,24 @@ namespace CAD_ZestawienieBlokow.Wynik
         {
             // Sprawdzamy czy w kolumnach tybie decymalne są sumowane
 
-            bool isSum1 = (lstNrWK.Count > 0) ? DajKolumneZ_kolKol(kolKol, lstNrWK[0]).CzySumowanie && DajKolumneZ_kolKol(kolKol, lstNrWK[0]).TypDanychWKolumnie != ECoWpisacKolumna.KolejnyNumerWBloku : false;
+            bool isSum1 = (lstNrWK.Count > 0) ? DajKolumneZ_kolKol(kolKol, lstNrWK[0]).CzySumowanie && DajKolumneZ_kolKol(kolKol, lstNrWK[0]).TypDanychWKolumnie != eTypDanychWKolumnie.Lp : false;
             // A column is summed only when summing is switched on and it is not the running number
             // column; adding row numbers together would give no meaningful total.
-            bool isSum2 = (lstNrWK.Count > 1) ? DajKolumneZ_kolKol(kolKol, lstNrWK[1]).CzySumowanie && DajKolumneZ_kolKol(kolKol, lstNrWK[1]).TypDanychWKolumnie != ECoWpisacKolumna.KolejnyNumerWBloku : false;
-            bool isSum3 = (lstNrWK.Count > 2) ? DajKolumneZ_kolKol(kolKol, lstNrWK[2]).CzySumowanie && DajKolumneZ_kolKol(kolKol, lstNrWK[2]).TypDanychWKolumnie != ECoWpisacKolumna.KolejnyNumerWBloku : false;
-            bool isSum4 = (lstNrWK.Count > 3) ? DajKolumneZ_kolKol(kolKol, lstNrWK[3]).CzySumowanie && DajKolumneZ_kolKol(kolKol, lstNrWK[3]).TypDanychWKolumnie != ECoWpisacKolumna.KolejnyNumerWBloku : false;
-            bool isSum5 = (lstNrWK.Count > 4) ? DajKolumneZ_kolKol(kolKol, lstNrWK[4]).CzySumowanie && DajKolumneZ_kolKol(kolKol, lstNrWK[4]).TypDanychWKolumnie != ECoWpisacKolumna.KolejnyNumerWBloku : false;
-            bool isSum6 = (lstNrWK.Count > 5) ? DajKolumneZ_kolKol(kolKol, lstNrWK[5]).CzySumowanie && DajKolumneZ_kolKol(kolKol, lstNrWK[5]).TypDanychWKolumnie != ECoWpisacKolumna.KolejnyNumerWBloku : false;
-            bool isSum7 = (lstNrWK.Count > 6) ? DajKolumneZ_kolKol(kolKol, lstNrWK[6]).CzySumowanie && DajKolumneZ_kolKol(kolKol, lstNrWK[6]).TypDanychWKolumnie != ECoWpisacKolumna.KolejnyNumerWBloku : false;
-            bool isSum8 = (lstNrWK.Count > 7) ? DajKolumneZ_kolKol(kolKol, lstNrWK[7]).CzySumowanie && DajKolumneZ_kolKol(kolKol, lstNrWK[7]).TypDanychWKolumnie != ECoWpisacKolumna.KolejnyNumerWBloku : false;
-            bool isSum9 = (lstNrWK.Count > 8) ? DajKolumneZ_kolKol(kolKol, lstNrWK[8]).CzySumowanie && DajKolumneZ_kolKol(kolKol, lstNrWK[8]).TypDanychWKolumnie != ECoWpisacKolumna.KolejnyNumerWBloku : false;
-            bool isSum10 = (lstNrWK.Count > 9) ? DajKolumneZ_kolKol(kolKol, lstNrWK[9]).CzySumowanie && DajKolumneZ_kolKol(kolKol, lstNrWK[9]).TypDanychWKolumnie != ECoWpisacKolumna.KolejnyNumerWBloku : false;
-            bool isSum11 = (lstNrWK.Count > 10) ? DajKolumneZ_kolKol(kolKol, lstNrWK[10]).CzySumowanie && DajKolumneZ_kolKol(kolKol, lstNrWK[10]).TypDanychWKolumnie != ECoWpisacKolumna.KolejnyNumerWBloku : false;
-            bool isSum12 = (lstNrWK.Count > 11) ? DajKolumneZ_kolKol(kolKol, lstNrWK[11]).CzySumowanie && DajKolumneZ_kolKol(kolKol, lstNrWK[11]).TypDanychWKolumnie != ECoWpisacKolumna.KolejnyNumerWBloku : false;
-            bool isSum13 = (lstNrWK.Count > 12) ? DajKolumneZ_kolKol(kolKol, lstNrWK[12]).CzySumowanie && DajKolumneZ_kolKol(kolKol, lstNrWK[12]).TypDanychWKolumnie != ECoWpisacKolumna.KolejnyNumerWBloku : false;
-            bool isSum14 = (lstNrWK.Count > 13) ? DajKolumneZ_kolKol(kolKol, lstNrWK[13]).CzySumowanie && DajKolumneZ_kolKol(kolKol, lstNrWK[13]).TypDanychWKolumnie != ECoWpisacKolumna.KolejnyNumerWBloku : false;
-            bool isSum15 = (lstNrWK.Count > 14) ? DajKolumneZ_kolKol(kolKol, lstNrWK[14]).CzySumowanie && DajKolumneZ_kolKol(kolKol, lstNrWK[14]).TypDanychWKolumnie != ECoWpisacKolumna.KolejnyNumerWBloku : false;
-            bool isSum16 = (lstNrWK.Count > 15) ? DajKolumneZ_kolKol(kolKol, lstNrWK[15]).CzySumowanie && DajKolumneZ_kolKol(kolKol, lstNrWK[15]).TypDanychWKolumnie != ECoWpisacKolumna.KolejnyNumerWBloku : false;
+            bool isSum2 = (lstNrWK.Count > 1) ? DajKolumneZ_kolKol(kolKol, lstNrWK[1]).CzySumowanie && DajKolumneZ_kolKol(kolKol, lstNrWK[1]).TypDanychWKolumnie != eTypDanychWKolumnie.Lp : false;
+            bool isSum3 = (lstNrWK.Count > 2) ? DajKolumneZ_kolKol(kolKol, lstNrWK[2]).CzySumowanie && DajKolumneZ_kolKol(kolKol, lstNrWK[2]).TypDanychWKolumnie != eTypDanychWKolumnie.Lp : false;
+            bool isSum4 = (lstNrWK.Count > 3) ? DajKolumneZ_kolKol(kolKol, lstNrWK[3]).CzySumowanie && DajKolumneZ_kolKol(kolKol, lstNrWK[3]).TypDanychWKolumnie != eTypDanychWKolumnie.Lp : false;
+            bool isSum5 = (lstNrWK.Count > 4) ? DajKolumneZ_kolKol(kolKol, lstNrWK[4]).CzySumowanie && DajKolumneZ_kolKol(kolKol, lstNrWK[4]).TypDanychWKolumnie != eTypDanychWKolumnie.Lp : false;
+            bool isSum6 = (lstNrWK.Count > 5) ? DajKolumneZ_kolKol(kolKol, lstNrWK[5]).CzySumowanie && DajKolumneZ_kolKol(kolKol, lstNrWK[5]).TypDanychWKolumnie != eTypDanychWKolumnie.Lp : false;
+            bool isSum7 = (lstNrWK.Count > 6) ? DajKolumneZ_kolKol(kolKol, lstNrWK[6]).CzySumowanie && DajKolumneZ_kolKol(kolKol, lstNrWK[6]).TypDanychWKolumnie != eTypDanychWKolumnie.Lp : false;
+            bool isSum8 = (lstNrWK.Count > 7) ? DajKolumneZ_kolKol(kolKol, lstNrWK[7]).CzySumowanie && DajKolumneZ_kolKol(kolKol, lstNrWK[7]).TypDanychWKolumnie != eTypDanychWKolumnie.Lp : false;
+            bool isSum9 = (lstNrWK.Count > 8) ? DajKolumneZ_kolKol(kolKol, lstNrWK[8]).CzySumowanie && DajKolumneZ_kolKol(kolKol, lstNrWK[8]).TypDanychWKolumnie != eTypDanychWKolumnie.Lp : false;
+            bool isSum10 = (lstNrWK.Count > 9) ? DajKolumneZ_kolKol(kolKol, lstNrWK[9]).CzySumowanie && DajKolumneZ_kolKol(kolKol, lstNrWK[9]).TypDanychWKolumnie != eTypDanychWKolumnie.Lp : false;
+            bool isSum11 = (lstNrWK.Count > 10) ? DajKolumneZ_kolKol(kolKol, lstNrWK[10]).CzySumowanie && DajKolumneZ_kolKol(kolKol, lstNrWK[10]).TypDanychWKolumnie != eTypDanychWKolumnie.Lp : false;
+            bool isSum12 = (lstNrWK.Count > 11) ? DajKolumneZ_kolKol(kolKol, lstNrWK[11]).CzySumowanie && DajKolumneZ_kolKol(kolKol, lstNrWK[11]).TypDanychWKolumnie != eTypDanychWKolumnie.Lp : false;
+            bool isSum13 = (lstNrWK.Count > 12) ? DajKolumneZ_kolKol(kolKol, lstNrWK[12]).CzySumowanie && DajKolumneZ_kolKol(kolKol, lstNrWK[12]).TypDanychWKolumnie != eTypDanychWKolumnie.Lp : false;
+            bool isSum14 = (lstNrWK.Count > 13) ? DajKolumneZ_kolKol(kolKol, lstNrWK[13]).CzySumowanie && DajKolumneZ_kolKol(kolKol, lstNrWK[13]).TypDanychWKolumnie != eTypDanychWKolumnie.Lp : false;
+            bool isSum15 = (lstNrWK.Count > 14) ? DajKolumneZ_kolKol(kolKol, lstNrWK[14]).CzySumowanie && DajKolumneZ_kolKol(kolKol, lstNrWK[14]).TypDanychWKolumnie != eTypDanychWKolumnie.Lp : false;
+            bool isSum16 = (lstNrWK.Count > 15) ? DajKolumneZ_kolKol(kolKol, lstNrWK[15]).CzySumowanie && DajKolumneZ_kolKol(kolKol, lstNrWK[15]).TypDanychWKolumnie != eTypDanychWKolumnie.Lp : false;
 
             // Pobieramy dokładności
 
@@ -431,7 +431,7 @@ namespace CAD_ZestawienieBlokow.Wynik
                 else
                 {
                     // Dodajemy kolumnę z numerem kolejnym.                    
-                    if (daneKolumny.TypDanychWKolumnie == ECoWpisacKolumna.KolejnyNumerWBloku)
+                    if (daneKolumny.TypDanychWKolumnie == eTypDanychWKolumnie.Lp)
                     {
                         // The running number comes from the caller's counter, so numbering follows
                         // the order in which the caller creates rows.
