@@ -421,8 +421,8 @@ namespace CAD_ZestawienieBlokow.Dane
             AddLightweightPolyline(lstPkt, "WykazaBlokow-Linie", GET_KOLOR("018"));
 
             // The text is centred on the midpoint of the diagonal p1–p3, which is the middle of
-            // the frame. Its rotation is passed as 0, so it does not follow kat.
-            AddMText(new Point2d((p1.X + p3.X) / 2, (p1.Y + p3.Y) / 2), w1, 0, hT, "WykazaBlokow-Teksty", GET_KOLOR("025"), h, b);
+            // the frame, and turned by the frame's angle.
+            AddMText(new Point2d((p1.X + p3.X) / 2, (p1.Y + p3.Y) / 2), w1, ang1, hT, "WykazaBlokow-Teksty", GET_KOLOR("025"), h, b);
 
 
         }

@@ -365,6 +365,9 @@ namespace CAD_ZestawienieBlokow.UkladKolumn
                 dataGrid.Columns[NrKolRecznie1].DisplayIndex = displayIndex + 1;
 
                 UstawWidocznoscKolumnINaglowkiKolumn();
+
+                // LstKolumna follows the on-screen order, as after a drag.
+                SortujLstKolWgID();
             }
 
             UstawWidocznoscPodgladuIPrzyciskowEksportu(false);
@@ -372,8 +375,7 @@ namespace CAD_ZestawienieBlokow.UkladKolumn
         }
 
         /// <summary>
-        /// Only the Checked event is attached to this handler; the new state is read from
-        /// IsChecked.
+        /// Attached to both Checked and Unchecked; the new state is read from IsChecked.
         /// </summary>
         private void Sumowanie_Checked(object sender, RoutedEventArgs e)
         {
@@ -733,8 +735,7 @@ namespace CAD_ZestawienieBlokow.UkladKolumn
         /// Returns the distinct values of column ki in the order the groups should appear. Int
         /// columns are parsed, truncated and sorted numerically. For example, "10", "9", "10" gives
         /// "9", "10", where a text sort would give "10", "9". Double columns are sorted numerically
-        /// and written back rounded to dokladnosc places. Text columns keep their first-appearance
-        /// order unless the list is reversed.
+        /// and written back rounded to dokladnosc places. Text columns are sorted as text.
         /// </summary>
         private List<string> DAJ_lstStr_dla_ki(List<Wiersz> lstWynikiNiesortowane, eKierunekSortowania kierSort, int ki, eTypZmiennej tymZmiennej, int dokladnosc)
         {
@@ -795,6 +796,11 @@ namespace CAD_ZestawienieBlokow.UkladKolumn
                     {
                         strware.Add(DoubleToString(doubl, dokladnosc));
                     }
+
+                    break;
+                case eTypZmiennej.String:
+
+                    strware.Sort();
 
                     break;
 
