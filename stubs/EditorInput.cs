@@ -191,9 +191,7 @@ namespace Gssoft.Gscad.EditorInput
         private string Zapytaj(string pytanie)
         {
             WriteMessage(pytanie);
-            string linia = Console.ReadLine();
-            WriteMessage("\n");
-            return linia;
+            return Console.ReadLine();
         }
 
         private static PromptSelectionResult Wynik(IEnumerable<Entity> encje, SelectionFilter filtr)
