@@ -34,8 +34,6 @@ namespace Gssoft.Gscad.EditorInput
             this.ids = ids.ToList();
         }
 
-        public int Count => ids.Count;
-
         public ObjectId[] GetObjectIds()
         {
             return ids.ToArray();

@@ -11,7 +11,6 @@ using Gssoft.Gscad.Runtime;
 
 using Application = Gssoft.Gscad.ApplicationServices.Core.Application;
 
-
 namespace CAD_ZestawienieBlokow.Kolumny
 {
 	public static class Rejestry
