@@ -16,13 +16,12 @@ namespace CAD_ZestawienieBlokow
 
         public event PropertyChangedEventHandler PropertyChanged;
         /// <summary>
-        /// Raises the same notification twice per call.
+        /// Raises the notification once per call.
         /// </summary>
         protected void OnPropertyChanged([CallerMemberName] string name = "")
         {
             if (PropertyChanged != null)
             {
-                PropertyChanged.Invoke(this, new PropertyChangedEventArgs(name));                
                 PropertyChanged.Invoke(this, new PropertyChangedEventArgs(name));
             }
         }

@@ -52,7 +52,6 @@ namespace CAD_ZestawienieBlokow.Dane
 			if (PropertyChanged != null)
 			{
 				PropertyChanged(this, new System.ComponentModel.PropertyChangedEventArgs(name));
-				PropertyChanged(this, new System.ComponentModel.PropertyChangedEventArgs(name));
 			}
 		}
 

@@ -79,13 +79,17 @@ namespace CAD_ZestawienieBlokow.Dane
             CreateAndAssignALayer("WykazaBlokow-Teksty", 3);
 
             // The insertion point is requested before any geometry is computed. Everything is
-            // placed relative to it.
-            Point3d pktStart = GetPointsFromUser();
+            // placed relative to it; a cancelled prompt draws nothing.
+            Point3d? pktStart = GetPointsFromUser();
+            if (pktStart == null)
+            {
+                return;
+            }
             Editor editor = Application.DocumentManager.MdiActiveDocument.Editor;
 
             // GetPoint returns the point in UCS coordinates. Transforming it gives world
             // coordinates, which is what the entities are built in.
-            Point3d pktStart2 = pktStart.TransformBy(editor.CurrentUserCoordinateSystem);
+            Point3d pktStart2 = pktStart.Value.TransformBy(editor.CurrentUserCoordinateSystem);
 
             double kat = GetAngleOfUCS();
 
@@ -135,103 +139,118 @@ namespace CAD_ZestawienieBlokow.Dane
                     RysujRamkeZTekstem(el.Cell1, PolarPoint(pStart, kat, odstep += 0), kat, w1, hWiersza, hRamki);
 
                 }
+                // The offset grows by the width of the column before each cell, drawn or not, so
+                // each column starts at the sum of the earlier widths. For example, with widths 30
+                // and 40, cell 3 starts 70 along the row even when cell 2 is null.
+                odstep += w1;
                 if (el.Cell2 != null)
                 {
-                    // The offset grows only when this cell is drawn. Every later cell adds the
-                    // width of the column before it, so each column starts at the sum of the
-                    // earlier widths. For example, with widths 30 and 40, cell 3 starts 70 along
-                    // the row.
-                    RysujRamkeZTekstem(el.Cell2, PolarPoint(pStart, kat, odstep += w1), kat, w2, hWiersza, hRamki);
+                    RysujRamkeZTekstem(el.Cell2, PolarPoint(pStart, kat, odstep), kat, w2, hWiersza, hRamki);
 
                 }
+                odstep += w2;
                 if (el.Cell3 != null)
                 {
 
-                    RysujRamkeZTekstem(el.Cell3, PolarPoint(pStart, kat, odstep += w2), kat, w3, hWiersza, hRamki);
+                    RysujRamkeZTekstem(el.Cell3, PolarPoint(pStart, kat, odstep), kat, w3, hWiersza, hRamki);
 
                 }
+                odstep += w3;
                 if (el.Cell4 != null)
                 {
 
-                    RysujRamkeZTekstem(el.Cell4, PolarPoint(pStart, kat, odstep += w3), kat, w4, hWiersza, hRamki);
+                    RysujRamkeZTekstem(el.Cell4, PolarPoint(pStart, kat, odstep), kat, w4, hWiersza, hRamki);
 
                 }
+                odstep += w4;
                 if (el.Cell5 != null)
                 {
 
-                    RysujRamkeZTekstem(el.Cell5, PolarPoint(pStart, kat, odstep += w4), kat, w5, hWiersza, hRamki);
+                    RysujRamkeZTekstem(el.Cell5, PolarPoint(pStart, kat, odstep), kat, w5, hWiersza, hRamki);
 
                 }
+                odstep += w5;
                 if (el.Cell6 != null)
                 {
 
-                    RysujRamkeZTekstem(el.Cell6, PolarPoint(pStart, kat, odstep += w5), kat, w6, hWiersza, hRamki);
+                    RysujRamkeZTekstem(el.Cell6, PolarPoint(pStart, kat, odstep), kat, w6, hWiersza, hRamki);
 
                 }
+                odstep += w6;
                 if (el.Cell7 != null)
                 {
 
-                    RysujRamkeZTekstem(el.Cell7, PolarPoint(pStart, kat, odstep += w6), kat, w7, hWiersza, hRamki);
+                    RysujRamkeZTekstem(el.Cell7, PolarPoint(pStart, kat, odstep), kat, w7, hWiersza, hRamki);
 
                 }
+                odstep += w7;
                 if (el.Cell8 != null)
                 {
 
-                    RysujRamkeZTekstem(el.Cell8, PolarPoint(pStart, kat, odstep += w7), kat, w8, hWiersza, hRamki);
+                    RysujRamkeZTekstem(el.Cell8, PolarPoint(pStart, kat, odstep), kat, w8, hWiersza, hRamki);
 
                 }
+                odstep += w8;
                 if (el.Cell9 != null)
                 {
 
-                    RysujRamkeZTekstem(el.Cell9, PolarPoint(pStart, kat, odstep += w8), kat, w9, hWiersza, hRamki);
+                    RysujRamkeZTekstem(el.Cell9, PolarPoint(pStart, kat, odstep), kat, w9, hWiersza, hRamki);
 
                 }
+                odstep += w9;
                 if (el.Cell10 != null)
                 {
 
-                    RysujRamkeZTekstem(el.Cell10, PolarPoint(pStart, kat, odstep += w9), kat, w10, hWiersza, hRamki);
+                    RysujRamkeZTekstem(el.Cell10, PolarPoint(pStart, kat, odstep), kat, w10, hWiersza, hRamki);
 
                 }
+                odstep += w10;
                 if (el.Cell11 != null)
                 {
 
-                    RysujRamkeZTekstem(el.Cell11, PolarPoint(pStart, kat, odstep += w10), kat, w11, hWiersza, hRamki);
+                    RysujRamkeZTekstem(el.Cell11, PolarPoint(pStart, kat, odstep), kat, w11, hWiersza, hRamki);
 
                 }
+                odstep += w11;
                 if (el.Cell12 != null)
                 {
 
-                    RysujRamkeZTekstem(el.Cell12, PolarPoint(pStart, kat, odstep += w11), kat, w12, hWiersza, hRamki);
+                    RysujRamkeZTekstem(el.Cell12, PolarPoint(pStart, kat, odstep), kat, w12, hWiersza, hRamki);
 
                 }
+                odstep += w12;
                 if (el.Cell13 != null)
                 {
 
-                    RysujRamkeZTekstem(el.Cell13, PolarPoint(pStart, kat, odstep += w12), kat, w13, hWiersza, hRamki);
+                    RysujRamkeZTekstem(el.Cell13, PolarPoint(pStart, kat, odstep), kat, w13, hWiersza, hRamki);
 
                 }
+                odstep += w13;
                 if (el.Cell14 != null)
                 {
 
-                    RysujRamkeZTekstem(el.Cell14, PolarPoint(pStart, kat, odstep += w13), kat, w14, hWiersza, hRamki);
+                    RysujRamkeZTekstem(el.Cell14, PolarPoint(pStart, kat, odstep), kat, w14, hWiersza, hRamki);
 
                 }
+                odstep += w14;
                 if (el.Cell15 != null)
                 {
 
-                    RysujRamkeZTekstem(el.Cell15, PolarPoint(pStart, kat, odstep += w14), kat, w15, hWiersza, hRamki);
+                    RysujRamkeZTekstem(el.Cell15, PolarPoint(pStart, kat, odstep), kat, w15, hWiersza, hRamki);
 
                 }
+                odstep += w15;
                 if (el.Cell16 != null)
                 {
 
-                    RysujRamkeZTekstem(el.Cell16, PolarPoint(pStart, kat, odstep += w15), kat, w16, hWiersza, hRamki);
+                    RysujRamkeZTekstem(el.Cell16, PolarPoint(pStart, kat, odstep), kat, w16, hWiersza, hRamki);
 
                 }
+                odstep += w16;
                 if (el.Cell17 != null)
                 {
 
-                    RysujRamkeZTekstem(el.Cell17, PolarPoint(pStart, kat, odstep += w16), kat, w17, hWiersza, hRamki);
+                    RysujRamkeZTekstem(el.Cell17, PolarPoint(pStart, kat, odstep), kat, w17, hWiersza, hRamki);
                 }
                 wierszNr += 1;
             }
@@ -375,8 +394,13 @@ namespace CAD_ZestawienieBlokow.Dane
         {
             string KrjSMKName = (string)Application.GetSystemVariable("CPROFILE");
             string SzablonSMKReg = "Software\\AMS\\" + KrjSMKName + "\\" + "Ogolny\\Konfig\\Kolory";
-            // If the registry key is missing, ?. yields null and the default colour is used.
-            string color_index = (string)Gssoft.Gscad.Runtime.Registry.CurrentUser.OpenSubKey(SzablonSMKReg, false)?.GetValue(pisak);
+            // If the registry key is missing, ?. yields null and the default colour is used. The
+            // key is closed once the value is read.
+            string color_index;
+            using (var kluczKolorow = Gssoft.Gscad.Runtime.Registry.CurrentUser.OpenSubKey(SzablonSMKReg, false))
+            {
+                color_index = (string)kluczKolorow?.GetValue(pisak);
+            }
 
             if (!string.IsNullOrEmpty(color_index))
             {
@@ -450,7 +474,7 @@ namespace CAD_ZestawienieBlokow.Dane
             return v1.GetAngleTo(Vector3d.XAxis, Vector3d.ZAxis.Negate());
         }
 
-        public static Point3d GetPointsFromUser()
+        public static Point3d? GetPointsFromUser()
         {
 
             Document acDoc = Application.DocumentManager.MdiActiveDocument;
@@ -458,7 +482,8 @@ namespace CAD_ZestawienieBlokow.Dane
 
             PromptPointOptions ptOpt = new PromptPointOptions("");
             ptOpt.Message = "\nWskaż punkt wstawienia tabeli: ";
-            Point3d p1 = acDoc.Editor.GetPoint(ptOpt).Value;
+            PromptPointResult wynik = acDoc.Editor.GetPoint(ptOpt);
+            Point3d? p1 = wynik.Status == PromptStatus.OK ? wynik.Value : (Point3d?)null;
             return p1;
 
         }

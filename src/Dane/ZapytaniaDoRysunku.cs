@@ -15,8 +15,8 @@ namespace CAD_ZestawienieBlokow.Dane
     {
         /// <summary>
         /// Column IDs handed out to attributes in the order they are read. It has 42 entries, 21
-        /// letters without a suffix and the same 21 with "1", so a block with more than 42
-        /// attributes or dynamic properties runs past the end of the list.
+        /// letters without a suffix and the same 21 with "1"; the attributes past the 42nd go on
+        /// with the next suffix, "A2", "B2" and so on.
         /// </summary>
         static List<string> lstID = new List<string>()
         {
@@ -161,7 +161,7 @@ namespace CAD_ZestawienieBlokow.Dane
                 foreach (DynamicBlockReferenceProperty prop in pc)
                 {
                     // prop.Value.ToString() throws if the property value is null.
-                    lstAtr.Add(new Atrybut { Nazwa = prop.PropertyName, Wartosc = prop.Value.ToString(), IDAtrybutu = lstID[i] });
+                    lstAtr.Add(new Atrybut { Nazwa = prop.PropertyName, Wartosc = prop.Value.ToString(), IDAtrybutu = i < lstID.Count ? lstID[i] : lstID[i % 21] + (i / 21) });
                     i++;
                 }
             }
@@ -177,7 +177,7 @@ namespace CAD_ZestawienieBlokow.Dane
                 foreach (ObjectId item in ac)
                 {
                     AttributeReference ar = (AttributeReference)acTr.GetObject(item, OpenMode.ForRead);
-                    lstAtr.Add(new Atrybut { Nazwa = ar.Tag, Wartosc = ar.TextString, IDAtrybutu = lstID[i] });
+                    lstAtr.Add(new Atrybut { Nazwa = ar.Tag, Wartosc = ar.TextString, IDAtrybutu = i < lstID.Count ? lstID[i] : lstID[i % 21] + (i / 21) });
                     i++;
                 }
             }

@@ -43,9 +43,6 @@ namespace CAD_ZestawienieBlokow.Kolumny
 		{
 			if (PropertyChanged != null)
 			{
-				// Both calls raise the same event, so every subscriber is notified twice per
-				// change.
-				PropertyChanged(this, new System.ComponentModel.PropertyChangedEventArgs(name));
 				PropertyChanged(this, new System.ComponentModel.PropertyChangedEventArgs(name));
 			}
 		}
@@ -65,11 +62,11 @@ namespace CAD_ZestawienieBlokow.Kolumny
 				_typDanychWKolumnie = value;
 				OnPropertyChanged("TypDanychWKolumnie");
 				// These flag setters run after the type is stored, so each raises its own change
-				// notification; CzyAtrybutLubFormula is not recalculated here, only in the
-				// constructor.
+				// notification.
 				CzyAtrybut = _typDanychWKolumnie == eTypDanychWKolumnie.Atrybut ? true : false;
 				CzyFormula = _typDanychWKolumnie == eTypDanychWKolumnie.Formula ? true : false;
 				CzySortowac = _typDanychWKolumnie == eTypDanychWKolumnie.Lp ? false : true;
+				CzyAtrybutLubFormula = _typDanychWKolumnie == eTypDanychWKolumnie.Atrybut || _typDanychWKolumnie == eTypDanychWKolumnie.Formula ? true : false;
 			}
 		}
 

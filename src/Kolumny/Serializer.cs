@@ -11,18 +11,15 @@ namespace CAD_ZestawienieBlokow.Kolumny
 		{
 			if (XmlFilename != null && XmlFilename != "")
 			{
-				// The existing file is deleted first because OpenWrite does not truncate; a
-				// shorter XML would otherwise leave trailing bytes from the old file.
-				if (File.Exists(XmlFilename))
-				{
-					File.Delete(XmlFilename);
-				}
+				// The XML is built in memory first, so a failed serialization leaves the previous
+				// file as it was; WriteAllBytes then replaces the whole file.
 				Stream stream = null;
 				try
 				{
-					stream = File.OpenWrite(XmlFilename);
+					stream = new MemoryStream();
 					XmlSerializer serializer = new XmlSerializer(typeof(T));
 					serializer.Serialize(stream, ObjectToSerialize);
+					File.WriteAllBytes(XmlFilename, ((MemoryStream)stream).ToArray());
 					stream.Close();
 				}
 				catch (Exception ex)

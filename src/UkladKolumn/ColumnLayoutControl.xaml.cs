@@ -27,7 +27,6 @@ namespace CAD_ZestawienieBlokow.UkladKolumn
             if (PropertyChanged != null)
             {
                 PropertyChanged(this, new global::System.ComponentModel.PropertyChangedEventArgs(name));
-                PropertyChanged(this, new global::System.ComponentModel.PropertyChangedEventArgs(name));
             }
         }
 
@@ -605,7 +604,7 @@ namespace CAD_ZestawienieBlokow.UkladKolumn
 
             foreach (string str_in in lst_bloki_sort1)
             {
-                var blok1po = WybierzOdpowiednieWiersze(lstWynikiNiesortowane, kol_Na_Ktorej_Jest_Priorytet_1, str_in, TypZmiennej_1);
+                var blok1po = WybierzOdpowiednieWiersze(lstWynikiNiesortowane, kol_Na_Ktorej_Jest_Priorytet_1, str_in, TypZmiennej_1, dokladnoscSortowania_1);
 
                 bloki_po_sort1.Add(blok1po);
 
@@ -620,7 +619,7 @@ namespace CAD_ZestawienieBlokow.UkladKolumn
 
                 foreach (string str_in in blok1po_sort2)
                 {
-                    var blok2po = WybierzOdpowiednieWiersze(blok1_po, kol_Na_Ktorej_Jest_Priorytet_2, str_in, TypZmiennej_2);
+                    var blok2po = WybierzOdpowiednieWiersze(blok1_po, kol_Na_Ktorej_Jest_Priorytet_2, str_in, TypZmiennej_2, dokladnoscSortowania_2);
 
                     bloki_po_sort2.Add(blok2po);
                 }
@@ -634,7 +633,7 @@ namespace CAD_ZestawienieBlokow.UkladKolumn
 
                 foreach (string str_in in blok2po_sort3)
                 {
-                    var blok3po = WybierzOdpowiednieWiersze(blok2_po, kol_Na_Ktorej_Jest_Priorytet_3, str_in, TypZmiennej_3);
+                    var blok3po = WybierzOdpowiednieWiersze(blok2_po, kol_Na_Ktorej_Jest_Priorytet_3, str_in, TypZmiennej_3, dokladnoscSortowania_3);
 
                     bloki_po_sort3.Add(blok3po);
                 }
@@ -693,9 +692,10 @@ namespace CAD_ZestawienieBlokow.UkladKolumn
         /// <summary>
         /// Returns the rows whose value in column ki equals strKi. Text is compared exactly.
         /// Numbers are compared after parsing both sides, so "5" and "5.0" fall into the same
-        /// group.
+        /// group; the row's value is first truncated (Int) or rounded to dokladnosc (Double), as
+        /// the group keys are.
         /// </summary>
-        private List<Wiersz> WybierzOdpowiednieWiersze(List<Wiersz> lstWynikiNiesortowane, int ki, string strKi, eTypZmiennej tz)
+        private List<Wiersz> WybierzOdpowiednieWiersze(List<Wiersz> lstWynikiNiesortowane, int ki, string strKi, eTypZmiennej tz, int dokladnosc)
         {
             List<Wiersz> blokwtymsamym = new List<Wiersz>();
 
@@ -715,7 +715,7 @@ namespace CAD_ZestawienieBlokow.UkladKolumn
 
                 else
                 {
-                    double doub_wwari = stringToDouble11(wwari);
+                    double doub_wwari = (tz == eTypZmiennej.Int) ? (int)stringToDouble11(wwari) : Math.Round(stringToDouble11(wwari), dokladnosc);
                     double doub_strawari = stringToDouble11(strKi);
 
                     if (doub_wwari == doub_strawari)
@@ -733,9 +733,10 @@ namespace CAD_ZestawienieBlokow.UkladKolumn
 
         /// <summary>
         /// Returns the distinct values of column ki in the order the groups should appear. Int
-        /// columns are parsed, truncated and sorted numerically. For example, "10", "9", "10" gives
-        /// "9", "10", where a text sort would give "10", "9". Double columns are sorted numerically
-        /// and written back rounded to dokladnosc places. Text columns are sorted as text.
+        /// columns are parsed, truncated and sorted numerically; text that is no number counts as
+        /// 0. For example, "10", "9", "10" gives "9", "10", where a text sort would give "10", "9".
+        /// Double columns are sorted numerically and written back rounded to dokladnosc places.
+        /// Each key appears once, so "5" and "5.0" give one group. Text columns are sorted as text.
         /// </summary>
         private List<string> DAJ_lstStr_dla_ki(List<Wiersz> lstWynikiNiesortowane, eKierunekSortowania kierSort, int ki, eTypZmiennej tymZmiennej, int dokladnosc)
         {
@@ -764,10 +765,10 @@ namespace CAD_ZestawienieBlokow.UkladKolumn
 
                     foreach (string str in strware)
                     {
-                        double d1;
-                        if (Double.TryParse(str, out d1))
+                        double d1 = stringToDouble11(str);
+                        int i1 = (int)d1;
+                        if (int_strwaria.Contains(i1) == false)
                         {
-                            int i1 = (int)d1;
                             int_strwaria.Add(i1);
                         }
                     }
@@ -794,7 +795,10 @@ namespace CAD_ZestawienieBlokow.UkladKolumn
                     strware.Clear();
                     foreach (double doubl in doubl_strwaria)
                     {
-                        strware.Add(DoubleToString(doubl, dokladnosc));
+                        if (strware.Contains(DoubleToString(doubl, dokladnosc)) == false)
+                        {
+                            strware.Add(DoubleToString(doubl, dokladnosc));
+                        }
                     }
 
                     break;
@@ -868,7 +872,8 @@ namespace CAD_ZestawienieBlokow.UkladKolumn
         }
 
         /// <summary>
-        /// Each row becomes one line with a tab after every non-null cell.
+        /// Each row becomes one line with a tab after every non-null cell; a null cell that a later
+        /// value follows still gets its tab, so the columns stay aligned.
         /// </summary>
         public void ExportResultsToClipboard()
         {
@@ -880,13 +885,19 @@ namespace CAD_ZestawienieBlokow.UkladKolumn
             {
                 // wlasciwosci Cell1-Cell17 z modelu Wiersz
                 string wierszText = "";
+                string pominiete = "";
 
                 foreach (var propName in new[] { "Cell1", "Cell2", "Cell3", "Cell4", "Cell5", "Cell6", "Cell7", "Cell8", "Cell9", "Cell10", "Cell11", "Cell12", "Cell13", "Cell14", "Cell15", "Cell16", "Cell17" })
                 {
                     var val = GetPropValue(wiersz, propName);
                     if (val != null)
                     {
-                        wierszText += val + "\t";
+                        wierszText += pominiete + val + "\t";
+                        pominiete = "";
+                    }
+                    else
+                    {
+                        pominiete += "\t";
                     }
                 }
                 sb.AppendLine(wierszText);

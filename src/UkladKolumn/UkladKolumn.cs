@@ -27,7 +27,6 @@ namespace CAD_ZestawienieBlokow.UkladKolumn
             if (PropertyChanged != null)
             {
                 PropertyChanged(this, new PropertyChangedEventArgs(name));
-                PropertyChanged(this, new PropertyChangedEventArgs(name));
             }
         }
         #endregion

@@ -226,8 +226,9 @@ namespace CAD_ZestawienieBlokow.Wynik
             int dokladnosc16 = (lstNrWK.Count > 15) ? DajKolumneZ_kolKol(kolKol, lstNrWK[15]).Dokladnosc : 0;
 
             // The summary row starts with every cell null, and a null cell parses as 0, so the
-            // first non-null value starts each sum. The partial sum is rounded after every
-            // addition; for example "1.5" plus "2.25" at precision 1 gives 3.75, stored as "3.8".
+            // first non-null value starts each sum. The partial sum is kept in full and rounded
+            // once after the last row; for example "1.5" plus "2.25" at precision 1 gives 3.75,
+            // shown as "3.8".
             // A cell that is non-null in any row but not summed becomes "-". A cell that is null
             // in every row stays null. Cell17 is never touched here.
             foreach (Wiersz item in lstWyniki)
@@ -235,69 +236,86 @@ namespace CAD_ZestawienieBlokow.Wynik
                 if (item.Cell1 != null)
                 {
                     // Text that is not a number counts as 0 in the sum.
-                    Cell1 = (isSum1) ? ZamienNaTekst(ZamienNaLiczbe(Cell1) + ZamienNaLiczbe(item.Cell1), dokladnosc1) : "-";
+                    Cell1 = (isSum1) ? (ZamienNaLiczbe(Cell1) + ZamienNaLiczbe(item.Cell1)).ToString("G17") : "-";
                 }
                 if (item.Cell2 != null)
                 {
-                    Cell2 = (isSum2) ? ZamienNaTekst(ZamienNaLiczbe(Cell2) + ZamienNaLiczbe(item.Cell2), dokladnosc2) : "-";
+                    Cell2 = (isSum2) ? (ZamienNaLiczbe(Cell2) + ZamienNaLiczbe(item.Cell2)).ToString("G17") : "-";
                 }
                 if (item.Cell3 != null)
                 {
-                    Cell3 = (isSum3) ? ZamienNaTekst(ZamienNaLiczbe(Cell3) + ZamienNaLiczbe(item.Cell3), dokladnosc3) : "-";
+                    Cell3 = (isSum3) ? (ZamienNaLiczbe(Cell3) + ZamienNaLiczbe(item.Cell3)).ToString("G17") : "-";
                 }
                 if (item.Cell4 != null)
                 {
-                    Cell4 = (isSum4) ? ZamienNaTekst(ZamienNaLiczbe(Cell4) + ZamienNaLiczbe(item.Cell4), dokladnosc4) : "-";
+                    Cell4 = (isSum4) ? (ZamienNaLiczbe(Cell4) + ZamienNaLiczbe(item.Cell4)).ToString("G17") : "-";
                 }
                 if (item.Cell5 != null)
                 {
-                    Cell5 = (isSum5) ? ZamienNaTekst(ZamienNaLiczbe(Cell5) + ZamienNaLiczbe(item.Cell5), dokladnosc5) : "-";
+                    Cell5 = (isSum5) ? (ZamienNaLiczbe(Cell5) + ZamienNaLiczbe(item.Cell5)).ToString("G17") : "-";
                 }
                 if (item.Cell6 != null)
                 {
-                    Cell6 = (isSum6) ? ZamienNaTekst(ZamienNaLiczbe(Cell6) + ZamienNaLiczbe(item.Cell6), dokladnosc6) : "-";
+                    Cell6 = (isSum6) ? (ZamienNaLiczbe(Cell6) + ZamienNaLiczbe(item.Cell6)).ToString("G17") : "-";
                 }
                 if (item.Cell7 != null)
                 {
-                    Cell7 = (isSum7) ? ZamienNaTekst(ZamienNaLiczbe(Cell7) + ZamienNaLiczbe(item.Cell7), dokladnosc7) : "-";
+                    Cell7 = (isSum7) ? (ZamienNaLiczbe(Cell7) + ZamienNaLiczbe(item.Cell7)).ToString("G17") : "-";
                 }
                 if (item.Cell8 != null)
                 {
-                    Cell8 = (isSum8) ? ZamienNaTekst(ZamienNaLiczbe(Cell8) + ZamienNaLiczbe(item.Cell8), dokladnosc8) : "-";
+                    Cell8 = (isSum8) ? (ZamienNaLiczbe(Cell8) + ZamienNaLiczbe(item.Cell8)).ToString("G17") : "-";
                 }
                 if (item.Cell9 != null)
                 {
-                    Cell9 = (isSum9) ? ZamienNaTekst(ZamienNaLiczbe(Cell9) + ZamienNaLiczbe(item.Cell9), dokladnosc9) : "-";
+                    Cell9 = (isSum9) ? (ZamienNaLiczbe(Cell9) + ZamienNaLiczbe(item.Cell9)).ToString("G17") : "-";
                 }
                 if (item.Cell10 != null)
                 {
-                    Cell10 = (isSum10) ? ZamienNaTekst(ZamienNaLiczbe(Cell10) + ZamienNaLiczbe(item.Cell10), dokladnosc10) : "-";
+                    Cell10 = (isSum10) ? (ZamienNaLiczbe(Cell10) + ZamienNaLiczbe(item.Cell10)).ToString("G17") : "-";
                 }
                 if (item.Cell11 != null)
                 {
-                    Cell11 = (isSum11) ? ZamienNaTekst(ZamienNaLiczbe(Cell11) + ZamienNaLiczbe(item.Cell11), dokladnosc11) : "-";
+                    Cell11 = (isSum11) ? (ZamienNaLiczbe(Cell11) + ZamienNaLiczbe(item.Cell11)).ToString("G17") : "-";
                 }
                 if (item.Cell12 != null)
                 {
-                    Cell12 = (isSum12) ? ZamienNaTekst(ZamienNaLiczbe(Cell12) + ZamienNaLiczbe(item.Cell12), dokladnosc12) : "-";
+                    Cell12 = (isSum12) ? (ZamienNaLiczbe(Cell12) + ZamienNaLiczbe(item.Cell12)).ToString("G17") : "-";
                 }
                 if (item.Cell13 != null)
                 {
-                    Cell13 = (isSum13) ? ZamienNaTekst(ZamienNaLiczbe(Cell13) + ZamienNaLiczbe(item.Cell13), dokladnosc13) : "-";
+                    Cell13 = (isSum13) ? (ZamienNaLiczbe(Cell13) + ZamienNaLiczbe(item.Cell13)).ToString("G17") : "-";
                 }
                 if (item.Cell14 != null)
                 {
-                    Cell14 = (isSum14) ? ZamienNaTekst(ZamienNaLiczbe(Cell14) + ZamienNaLiczbe(item.Cell14), dokladnosc14) : "-";
+                    Cell14 = (isSum14) ? (ZamienNaLiczbe(Cell14) + ZamienNaLiczbe(item.Cell14)).ToString("G17") : "-";
                 }
                 if (item.Cell15 != null)
                 {
-                    Cell15 = (isSum15) ? ZamienNaTekst(ZamienNaLiczbe(Cell15) + ZamienNaLiczbe(item.Cell15), dokladnosc15) : "-";
+                    Cell15 = (isSum15) ? (ZamienNaLiczbe(Cell15) + ZamienNaLiczbe(item.Cell15)).ToString("G17") : "-";
                 }
                 if (item.Cell16 != null)
                 {
-                    Cell16 = (isSum16) ? ZamienNaTekst(ZamienNaLiczbe(Cell16) + ZamienNaLiczbe(item.Cell16), dokladnosc16) : "-";
+                    Cell16 = (isSum16) ? (ZamienNaLiczbe(Cell16) + ZamienNaLiczbe(item.Cell16)).ToString("G17") : "-";
                 }
             }
+
+            Cell1 = (isSum1 && Cell1 != null) ? ZamienNaTekst(ZamienNaLiczbe(Cell1), dokladnosc1) : Cell1;
+            Cell2 = (isSum2 && Cell2 != null) ? ZamienNaTekst(ZamienNaLiczbe(Cell2), dokladnosc2) : Cell2;
+            Cell3 = (isSum3 && Cell3 != null) ? ZamienNaTekst(ZamienNaLiczbe(Cell3), dokladnosc3) : Cell3;
+            Cell4 = (isSum4 && Cell4 != null) ? ZamienNaTekst(ZamienNaLiczbe(Cell4), dokladnosc4) : Cell4;
+            Cell5 = (isSum5 && Cell5 != null) ? ZamienNaTekst(ZamienNaLiczbe(Cell5), dokladnosc5) : Cell5;
+            Cell6 = (isSum6 && Cell6 != null) ? ZamienNaTekst(ZamienNaLiczbe(Cell6), dokladnosc6) : Cell6;
+            Cell7 = (isSum7 && Cell7 != null) ? ZamienNaTekst(ZamienNaLiczbe(Cell7), dokladnosc7) : Cell7;
+            Cell8 = (isSum8 && Cell8 != null) ? ZamienNaTekst(ZamienNaLiczbe(Cell8), dokladnosc8) : Cell8;
+            Cell9 = (isSum9 && Cell9 != null) ? ZamienNaTekst(ZamienNaLiczbe(Cell9), dokladnosc9) : Cell9;
+            Cell10 = (isSum10 && Cell10 != null) ? ZamienNaTekst(ZamienNaLiczbe(Cell10), dokladnosc10) : Cell10;
+            Cell11 = (isSum11 && Cell11 != null) ? ZamienNaTekst(ZamienNaLiczbe(Cell11), dokladnosc11) : Cell11;
+            Cell12 = (isSum12 && Cell12 != null) ? ZamienNaTekst(ZamienNaLiczbe(Cell12), dokladnosc12) : Cell12;
+            Cell13 = (isSum13 && Cell13 != null) ? ZamienNaTekst(ZamienNaLiczbe(Cell13), dokladnosc13) : Cell13;
+            Cell14 = (isSum14 && Cell14 != null) ? ZamienNaTekst(ZamienNaLiczbe(Cell14), dokladnosc14) : Cell14;
+            Cell15 = (isSum15 && Cell15 != null) ? ZamienNaTekst(ZamienNaLiczbe(Cell15), dokladnosc15) : Cell15;
+            Cell16 = (isSum16 && Cell16 != null) ? ZamienNaTekst(ZamienNaLiczbe(Cell16), dokladnosc16) : Cell16;
         }
 
         /// <summary>
@@ -462,10 +480,9 @@ namespace CAD_ZestawienieBlokow.Wynik
             {
                 int dokladnoscKolumny = dK.Dokladnosc;
 
-                // Replacement is plain text, done in attribute list order. If one attribute id is
-                // contained in another, for example "A1" inside "A10", the shorter one can
-                // overwrite part of the longer one when it comes first.
-                foreach (Atrybut atr in dB.LstAtrybutow)
+                // Replacement is plain text. Longer ids go first, so an id contained in another,
+                // for example "A" inside "A1", does not overwrite part of the longer one.
+                foreach (Atrybut atr in dB.LstAtrybutow.OrderByDescending(a => a.IDAtrybutu.Length))
                 {
                     string nazwaAtrybutu = atr.IDAtrybutu;
                     formula = formula.Replace(nazwaAtrybutu, atr.Wartosc);

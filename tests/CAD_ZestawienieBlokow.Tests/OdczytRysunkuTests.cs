@@ -63,6 +63,11 @@ namespace CAD_ZestawienieBlokow.Tests
             Assert.Equal(eZakresDoZestawienia.CalyRysunek, DDZB.ZakresDoZestawienia);
             Assert.False(DDZB.CzyPrzyciskWyboruEntycjiWidoczny);
             Assert.Equal(3, DDZB.LstDaneWszystkichBlokow.Count);
+
+            // Po 42 id (A..W, A1..W1) atrybuty dostają następny przyrostek.
+            Otworz("SZAFA; 0,0; " + string.Join("; ", Enumerable.Range(1, 43).Select(i => "T" + i + "=" + i)));
+            DDZB = CzytajJakZEBLOK123();
+            Assert.Equal(new[] { "W1", "A2", "X", "Y" }, DDZB.LstDaneWszystkichBlokow.Single().LstAtrybutow.Skip(41).Select(a => a.IDAtrybutu));
         }
 
         [Fact]

@@ -66,8 +66,9 @@ namespace CAD_ZestawienieBlokow.Tests
             }
 
             // Punkt (100,50) w UCS obróconym o 90° to (-50,100); kolumny idą w górę (+Y świata),
-            // wiersze w prawo (+X). Szerokość: (2 znaki * 2.2 + 10) * 2 = 28.8 dla obu kolumn
-            // (kolumna 3 ma tylko "50": 28.8), wysokość wiersza 20.
+            // wiersze w prawo (+X). Szerokość: (2 znaki * 2.2 + 10) * 2 = 28.8 dla każdej kolumny
+            // (kolumna 3 ma tylko "50": 28.8), wysokość wiersza 20. Komórka 3 stoi za kolumnami 1
+            // i 2, choć komórka 2 jej wiersza jest pusta.
             Assert.Equal(4, ramki.Count);
             Assert.All(ramki, r => Assert.Equal("WykazaBlokow-Linie", r.Layer));
             Assert.All(ramki, r => Assert.Equal(5, r.Color.ColorIndex));
@@ -77,7 +78,7 @@ namespace CAD_ZestawienieBlokow.Tests
                 Punkty(rogi[i], ramki[0].GetPoint2dAt(i));
             Punkty(new[] { -50, 128.8 }, ramki[1].GetPoint2dAt(0));
             Punkty(new[] { -30, 100.0 }, ramki[2].GetPoint2dAt(0));
-            Punkty(new[] { -30, 128.8 }, ramki[3].GetPoint2dAt(0));
+            Punkty(new[] { -30, 157.6 }, ramki[3].GetPoint2dAt(0));
 
             Assert.Equal(new[] { "Lp", "DN", "1", "50" }, teksty.Select(t => t.Contents));
             MText pierwszy = teksty[0];
@@ -90,6 +91,13 @@ namespace CAD_ZestawienieBlokow.Tests
             Assert.Equal(23.04, pierwszy.Width, 6);
             Assert.Equal(-40, pierwszy.Location.X, 6);
             Assert.Equal(114.4, pierwszy.Location.Y, 6);
+
+            // Anulowany punkt wstawienia: tabela nie jest rysowana.
+            Wpisz("");
+            RysowanieWRysunku.RysujTabele(new ObservableCollection<Wiersz> { new Wiersz { Cell1 = "Lp" } });
+            using (Transaction tr = doc.Database.TransactionManager.StartTransaction())
+                Assert.Equal(8, ((BlockTableRecord)tr.GetObject(SymbolUtilityServices.GetBlockModelSpaceId(doc.Database), OpenMode.ForRead))
+                    .Select(id => tr.GetObject(id, OpenMode.ForRead)).Count(o => o is Polyline || o is MText));
         }
     }
 }

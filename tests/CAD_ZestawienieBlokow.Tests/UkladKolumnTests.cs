@@ -32,6 +32,10 @@ namespace CAD_ZestawienieBlokow.Tests
             Assert.All(kk.LstKolumna.Skip(1), k => Assert.True(k.CzyAtrybut && k.TypZmiennej == eTypZmiennej.String && !k.CzyMnoznik));
             Assert.Equal(15, kk.LstAtrybutow.Count);
 
+            // Zmiana typu danych przelicza flagi, które pokazują kontrolki kolumny.
+            kk.LstKolumna[0].TypDanychWKolumnie = eTypDanychWKolumnie.Formula;
+            Assert.True(kk.LstKolumna[0].CzyAtrybutLubFormula && kk.LstKolumna[0].CzyFormula && kk.LstKolumna[0].CzySortowac);
+
             kk.SprawdzCzyListaAtrybutowAktualna(Atrybuty(2));
             Assert.Equal(new[] { "AT1", "AT2" }, kk.LstAtrybutow.Select(a => a.Nazwa));
         }

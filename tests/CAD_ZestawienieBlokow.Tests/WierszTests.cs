@@ -59,6 +59,11 @@ namespace CAD_ZestawienieBlokow.Tests
             Assert.Equal("Err", new Wiersz(kk, Blok("50", "2.7", "1.26"), widoczne, 1, true).Cell5);
             kk.LstKolumna[5].Formula = "B";
             Assert.Equal("2.7", new Wiersz(kk, Blok("50", "2.7", "1.26"), widoczne, 1, true).Cell5);
+            // "A1" zawiera "A": dłuższe id podstawiane jest pierwsze.
+            DaneBloku zA1 = Blok("50", "2.7", "1.26");
+            zA1.LstAtrybutow.Add(new Atrybut { Nazwa = "ILOSC", Wartosc = "3", IDAtrybutu = "A1" });
+            kk.LstKolumna[5].Formula = "A1*C";
+            Assert.Equal("3.78", new Wiersz(kk, zA1, widoczne, 1, true).Cell5);
             kk.LstKolumna[5].Formula = "";
             Assert.Equal("", new Wiersz(kk, Blok("50", "2.7", "1.26"), widoczne, 1, true).Cell5);
         }
@@ -88,6 +93,11 @@ namespace CAD_ZestawienieBlokow.Tests
 
             // Lp nie jest sumowane mimo włączonego sumowania; tekst i formuła bez sumowania.
             Assert.Equal(new[] { "-", "-", "8", "3.8", "-", null }, Komorki(suma));
+
+            // Suma zaokrąglana raz, na końcu: 0.06 + 0.06 = 0.12 daje "0.1".
+            kk.LstKolumna[3].CzyDokladnosc = false;
+            wyniki = new ObservableCollection<Wiersz> { new Wiersz(kk, Blok("50", "1", "0.03"), widoczne, 1, true), new Wiersz(kk, Blok("50", "1", "0.03"), widoczne, 2, true) };
+            Assert.Equal("0.1", new Wiersz(kk, wyniki, widoczne).Cell4);
         }
     }
 }
