@@ -795,9 +795,10 @@ namespace CAD_ZestawienieBlokow.UkladKolumn
                     strware.Clear();
                     foreach (double doubl in doubl_strwaria)
                     {
-                        if (strware.Contains(DoubleToString(doubl, dokladnosc)) == false)
+                        string klucz = DoubleToString(doubl, dokladnosc);
+                        if (strware.Contains(klucz) == false)
                         {
-                            strware.Add(DoubleToString(doubl, dokladnosc));
+                            strware.Add(klucz);
                         }
                     }
 
