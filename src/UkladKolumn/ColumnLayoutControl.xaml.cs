@@ -1257,6 +1257,13 @@ namespace CAD_ZestawienieBlokow.UkladKolumn
 
                 dataGrid.ItemsSource = listUK;
 
+                // The IDs follow list order now, so the grid columns go back to positions 1..16;
+                // the headers follow LstKolumna and the cells the display order, and they agree.
+                for (int i = 1; i < 17; i++)
+                {
+                    dataGrid.Columns[i].DisplayIndex = i;
+                }
+
                 UstawWidocznoscKolumnINaglowkiKolumn();
 
             }
