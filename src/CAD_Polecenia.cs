@@ -69,7 +69,7 @@ namespace CAD_ZestawienieBlokow
             PromptSelectionResult vSelRes = vEd.SelectImplied();
             if (vSelRes.Status == PromptStatus.OK)
             {
-                using (Transaction vTr = (vDoc.Database.TransactionManager.StartTransaction()))
+                using (Transaction vTr = vDoc.Database.TransactionManager.StartTransaction())
                 {
                     foreach (var vIdObj in vSelRes.Value.GetObjectIds())
                     {

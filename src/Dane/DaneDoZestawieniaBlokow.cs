@@ -150,7 +150,7 @@ namespace CAD_ZestawienieBlokow.Dane
 					PrzepiszDo_lstDaneWszystkichBlokow(_lstDaneWszystkichBlokow_CALYRYSUNEK);
 				else
 					PrzepiszDo_lstDaneWszystkichBlokow(_lstDaneWszystkichBlokow_FRAGMENT);
-				CzyPrzyciskWyboruEntycjiWidoczny = _zakresDoZestawienia == eZakresDoZestawienia.Fragment ? true : false;
+				CzyPrzyciskWyboruEntycjiWidoczny = _zakresDoZestawienia == eZakresDoZestawienia.Fragment;
 				OnPropertyChanged("ZakresDoZestawienia");
 			}
 		}

@@ -6,8 +6,6 @@ using Gssoft.Gscad.EditorInput;
 using Gssoft.Gscad.DatabaseServices;
 using Gssoft.Gscad.Runtime;
 using Gssoft.Gscad.ApplicationServices.Core;
-using static CAD_ZestawienieBlokow.Dane.ZapytaniaDoRysunku;
-using System.Windows.Interop;
 
 namespace CAD_ZestawienieBlokow.Dane
 {
@@ -61,7 +59,7 @@ namespace CAD_ZestawienieBlokow.Dane
             }
             catch (Gssoft.Gscad.Runtime.Exception ex)
             {
-                ed.WriteMessage(("Exception: " + ex.Message));
+                ed.WriteMessage("Exception: " + ex.Message);
             }
         }
 
@@ -82,7 +80,7 @@ namespace CAD_ZestawienieBlokow.Dane
 
                 using (Transaction trans = db.TransactionManager.StartTransaction())
                 {
-                    foreach (ObjectId id in ObjectsOfType2(db, trans, Gssoft.Gscad.Runtime.RXObject.GetClass(typeof(BlockReference))))
+                    foreach (ObjectId id in ObjectsOfTypeZPrzestrzeniModelu(db, trans, Gssoft.Gscad.Runtime.RXObject.GetClass(typeof(BlockReference))))
                     {
                         List<Atrybut> lstAtr = new List<Atrybut>();
                         DaneBloku db_blk = WyciagnijDaneZBloku(lstID, ed, trans, id, lstAtr);
@@ -96,7 +94,7 @@ namespace CAD_ZestawienieBlokow.Dane
             }
             catch (Gssoft.Gscad.Runtime.Exception ex)
             {
-                ed.WriteMessage(("Exception: " + ex.Message));
+                ed.WriteMessage("Exception: " + ex.Message);
             }
         }
 
@@ -125,11 +123,11 @@ namespace CAD_ZestawienieBlokow.Dane
                         List<Atrybut> lstAtr = new List<Atrybut>();
                         if (item != null)
                         {
-                            // The cast to Drawable throws if the object is not an Entity, because
-                            // "as" then yields null. The INSERT filter keeps the selection to
-                            // block references.
-                            Gssoft.Gscad.GraphicsInterface.Drawable dr = (Gssoft.Gscad.GraphicsInterface.Drawable)(tr.GetObject(item.ObjectId, OpenMode.ForWrite) as Entity);
-                            ObjectId id = dr.Id;
+                            // "as" yields null for an object that is not an Entity, and reading
+                            // its Id then throws. The INSERT filter keeps the selection to block
+                            // references.
+                            Entity en = tr.GetObject(item.ObjectId, OpenMode.ForWrite) as Entity;
+                            ObjectId id = en.Id;
                             DaneBloku db_blk = WyciagnijDaneZBloku(lstID, ed, tr, id, lstAtr);
                             DDZB._lstDaneWszystkichBlokow_FRAGMENT.Add(db_blk);
                         }
@@ -261,7 +259,7 @@ namespace CAD_ZestawienieBlokow.Dane
         /// Lazy iterator. It must be enumerated while tr is still open, because the model space
         /// record is opened in that transaction.
         /// </summary>
-        public static IEnumerable<ObjectId> ObjectsOfType2(Database db, Transaction tr, RXClass cls)
+        public static IEnumerable<ObjectId> ObjectsOfTypeZPrzestrzeniModelu(Database db, Transaction tr, RXClass cls)
         {
             BlockTableRecord ms = (BlockTableRecord)tr.GetObject(SymbolUtilityServices.GetBlockModelSpaceId(db), OpenMode.ForRead);
             foreach (ObjectId id in ms)
