@@ -63,10 +63,10 @@ namespace CAD_ZestawienieBlokow.Kolumny
 				OnPropertyChanged("TypDanychWKolumnie");
 				// These flag setters run after the type is stored, so each raises its own change
 				// notification.
-				CzyAtrybut = _typDanychWKolumnie == eTypDanychWKolumnie.Atrybut ? true : false;
-				CzyFormula = _typDanychWKolumnie == eTypDanychWKolumnie.Formula ? true : false;
-				CzySortowac = _typDanychWKolumnie == eTypDanychWKolumnie.Lp ? false : true;
-				CzyAtrybutLubFormula = _typDanychWKolumnie == eTypDanychWKolumnie.Atrybut || _typDanychWKolumnie == eTypDanychWKolumnie.Formula ? true : false;
+				CzyAtrybut = _typDanychWKolumnie == eTypDanychWKolumnie.Atrybut;
+				CzyFormula = _typDanychWKolumnie == eTypDanychWKolumnie.Formula;
+				CzySortowac = _typDanychWKolumnie != eTypDanychWKolumnie.Lp;
+				CzyAtrybutLubFormula = _typDanychWKolumnie == eTypDanychWKolumnie.Atrybut || _typDanychWKolumnie == eTypDanychWKolumnie.Formula;
 			}
 		}
 
@@ -90,9 +90,9 @@ namespace CAD_ZestawienieBlokow.Kolumny
 				_typZmiennej = value; OnPropertyChanged("TypZmiennej");
 				// String columns get no multiplier and no summing; only Double shows precision, so
 				// Int keeps multiplier and summing without precision.
-				CzyMnoznik = _typZmiennej == eTypZmiennej.String ? false : true;
-				CzyDokladnosc = _typZmiennej == eTypZmiennej.Double ? true : false;
-				CzySumowanie = _typZmiennej == eTypZmiennej.String ? false : true;
+				CzyMnoznik = _typZmiennej != eTypZmiennej.String;
+				CzyDokladnosc = _typZmiennej == eTypZmiennej.Double;
+				CzySumowanie = _typZmiennej != eTypZmiennej.String;
 			}
 		}
 
@@ -282,8 +282,8 @@ namespace CAD_ZestawienieBlokow.Kolumny
 		{
 			_idKolumny = idKol;
 			_typDanychWKolumnie = td;
-			// Both branches give 2, so precision starts at 2 for every type.
-			_dokladnosc = tz == eTypZmiennej.Double ? 2 : 2;
+			// Precision starts at 2 for every type.
+			_dokladnosc = 2;
 			// Formula text is kept only for formula columns; for other types the argument is
 			// discarded.
 			_formula = td == eTypDanychWKolumnie.Formula ? formula : "";
@@ -298,12 +298,12 @@ namespace CAD_ZestawienieBlokow.Kolumny
 			// Constructor sets backing fields directly, so no PropertyChanged fires during
 			// construction; these must mirror the rules in the TypDanychWKolumnie and TypZmiennej
 			// setters.
-			_czyAtrybut = _typDanychWKolumnie == eTypDanychWKolumnie.Atrybut ? true : false;
-			_czyFormula = _typDanychWKolumnie == eTypDanychWKolumnie.Formula ? true : false;
-			_czyMnoznik = _typZmiennej == eTypZmiennej.String ? false : true;
-			_czyDokladnosc = _typZmiennej == eTypZmiennej.Double ? true : false;
-			_czySortowac = _typDanychWKolumnie == eTypDanychWKolumnie.Lp ? false : true;
-			_czyAtrybutLubFormula = _typDanychWKolumnie == eTypDanychWKolumnie.Atrybut || _typDanychWKolumnie == eTypDanychWKolumnie.Formula ? true : false;
+			_czyAtrybut = _typDanychWKolumnie == eTypDanychWKolumnie.Atrybut;
+			_czyFormula = _typDanychWKolumnie == eTypDanychWKolumnie.Formula;
+			_czyMnoznik = _typZmiennej != eTypZmiennej.String;
+			_czyDokladnosc = _typZmiennej == eTypZmiennej.Double;
+			_czySortowac = _typDanychWKolumnie != eTypDanychWKolumnie.Lp;
+			_czyAtrybutLubFormula = _typDanychWKolumnie == eTypDanychWKolumnie.Atrybut || _typDanychWKolumnie == eTypDanychWKolumnie.Formula;
 
 			//-----  filtry -----
 			LstFiltrStringiAll = new System.Collections.ObjectModel.ObservableCollection<string>();

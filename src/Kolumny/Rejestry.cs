@@ -29,12 +29,11 @@ namespace CAD_ZestawienieBlokow.Kolumny
 			string sciezkaDoPlikuWMY = "";
 
 			string pathBazaDanych = Application.DocumentManager.CurrentDocument.Database.Filename;
-			string APPDATApath = System.IO.Path.GetDirectoryName(pathBazaDanych);
-			string nazwaRysunku = System.IO.Path.GetFileNameWithoutExtension(pathBazaDanych);
+			string katalogRysunku = System.IO.Path.GetDirectoryName(pathBazaDanych);
 
 			// Exchange file sits next to the drawing as <block>_<version>.wym, e.g.
 			// C:\Proj\Plan.dwg with block "A" and version "1" gives C:\Proj\A_1.wym.
-			sciezkaDoPlikuWMY = APPDATApath + "\\" + nazwaBloku + "_" + wersja + ".wym";
+			sciezkaDoPlikuWMY = katalogRysunku + "\\" + nazwaBloku + "_" + wersja + ".wym";
 
 			string regPath = @"SOFTWARE\CAD_ZestawienieBlokow\Dane";
 			// CreateSubKey opens the key or creates it if absent, so reads below also create the
@@ -57,10 +56,9 @@ namespace CAD_ZestawienieBlokow.Kolumny
 			string sciezkaDoPlikuWMY = "";
 
 			string pathBazaDanych = Application.DocumentManager.CurrentDocument.Database.Filename;
-			string APPDATApath = System.IO.Path.GetDirectoryName(pathBazaDanych);
-			string nazwaRysunku = System.IO.Path.GetFileNameWithoutExtension(pathBazaDanych);
+			string katalogRysunku = System.IO.Path.GetDirectoryName(pathBazaDanych);
 
-			sciezkaDoPlikuWMY = APPDATApath + "\\" + nazwaBloku + "_" + wersja + ".wym";
+			sciezkaDoPlikuWMY = katalogRysunku + "\\" + nazwaBloku + "_" + wersja + ".wym";
 			return sciezkaDoPlikuWMY;
 		}
 
@@ -70,10 +68,9 @@ namespace CAD_ZestawienieBlokow.Kolumny
 			string sciezkaDoPlikuWMY = "";
 
 			string pathBazaDanych = Application.DocumentManager.CurrentDocument.Database.Filename;
-			string APPDATApath = System.IO.Path.GetDirectoryName(pathBazaDanych);
-			string nazwaRysunku = System.IO.Path.GetFileNameWithoutExtension(pathBazaDanych);
+			string katalogRysunku = System.IO.Path.GetDirectoryName(pathBazaDanych);
 
-			sciezkaDoPlikuWMY = APPDATApath + "\\" + nazwaBloku + "_" + wersja + ".wym";
+			sciezkaDoPlikuWMY = katalogRysunku + "\\" + nazwaBloku + "_" + wersja + ".wym";
 
 			string regPath = @"SOFTWARE\CAD_ZestawienieBlokow\Dane";
 			RegistryKey rk = Registry.CurrentUser.CreateSubKey(regPath);

@@ -13,13 +13,13 @@ namespace CAD_ZestawienieBlokow.Kolumny
 			{
 				// The XML is built in memory first, so a failed serialization leaves the previous
 				// file as it was; WriteAllBytes then replaces the whole file.
-				Stream stream = null;
+				MemoryStream stream = null;
 				try
 				{
 					stream = new MemoryStream();
 					XmlSerializer serializer = new XmlSerializer(typeof(T));
 					serializer.Serialize(stream, ObjectToSerialize);
-					File.WriteAllBytes(XmlFilename, ((MemoryStream)stream).ToArray());
+					File.WriteAllBytes(XmlFilename, stream.ToArray());
 					stream.Close();
 				}
 				catch (Exception ex)
