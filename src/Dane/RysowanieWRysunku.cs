@@ -25,7 +25,7 @@ namespace CAD_ZestawienieBlokow.Dane
         public static void ustaw()
         {
 
-            var dimZomSkala = Convert.ToInt32(Application.GetSystemVariable("DIMZIN"));
+            var poprzedniDimZin = Convert.ToInt32(Application.GetSystemVariable("DIMZIN"));
 
             Application.SetSystemVariable("DIMZIN", 0);
 
@@ -72,7 +72,7 @@ namespace CAD_ZestawienieBlokow.Dane
             )
         {
             // DIMSCALE is read as double, so fractional scales are kept.
-            var dimZomSkala = Convert.ToDouble(Application.GetSystemVariable("DIMSCALE"));
+            var skalaWymiarowa = Convert.ToDouble(Application.GetSystemVariable("DIMSCALE"));
 
             // The layers must exist before the polylines and texts reference them by name.
             CreateAndAssignALayer("WykazaBlokow-Linie", 3);
@@ -80,7 +80,7 @@ namespace CAD_ZestawienieBlokow.Dane
 
             // The insertion point is requested before any geometry is computed. Everything is
             // placed relative to it; a cancelled prompt draws nothing.
-            Point3d? pktStart = GetPointsFromUser();
+            Point3d? pktStart = GetPointFromUser();
             if (pktStart == null)
             {
                 return;
@@ -89,7 +89,7 @@ namespace CAD_ZestawienieBlokow.Dane
 
             // GetPoint returns the point in UCS coordinates. Transforming it gives world
             // coordinates, which is what the entities are built in.
-            Point3d pktStart2 = pktStart.Value.TransformBy(editor.CurrentUserCoordinateSystem);
+            Point3d pktStartWCS = pktStart.Value.TransformBy(editor.CurrentUserCoordinateSystem);
 
             double kat = GetAngleOfUCS();
 
@@ -97,28 +97,28 @@ namespace CAD_ZestawienieBlokow.Dane
 
             // The indexes 0 to 16 depend on Daj_lstBmax always returning 17 entries. The widths
             // are scaled by DIMSCALE so the table matches the drawing's dimension scale.
-            var w1 = lst_bMax[0] * dimZomSkala;
-            var w2 = lst_bMax[1] * dimZomSkala;
-            var w3 = lst_bMax[2] * dimZomSkala;
-            var w4 = lst_bMax[3] * dimZomSkala;
-            var w5 = lst_bMax[4] * dimZomSkala;
-            var w6 = lst_bMax[5] * dimZomSkala;
-            var w7 = lst_bMax[6] * dimZomSkala;
-            var w8 = lst_bMax[7] * dimZomSkala;
-            var w9 = lst_bMax[8] * dimZomSkala;
-            var w10 = lst_bMax[9] * dimZomSkala;
-            var w11 = lst_bMax[10] * dimZomSkala;
-            var w12 = lst_bMax[11] * dimZomSkala;
-            var w13 = lst_bMax[12] * dimZomSkala;
-            var w14 = lst_bMax[13] * dimZomSkala;
-            var w15 = lst_bMax[14] * dimZomSkala;
-            var w16 = lst_bMax[15] * dimZomSkala;
-            var w17 = lst_bMax[16] * dimZomSkala;
+            var w1 = lst_bMax[0] * skalaWymiarowa;
+            var w2 = lst_bMax[1] * skalaWymiarowa;
+            var w3 = lst_bMax[2] * skalaWymiarowa;
+            var w4 = lst_bMax[3] * skalaWymiarowa;
+            var w5 = lst_bMax[4] * skalaWymiarowa;
+            var w6 = lst_bMax[5] * skalaWymiarowa;
+            var w7 = lst_bMax[6] * skalaWymiarowa;
+            var w8 = lst_bMax[7] * skalaWymiarowa;
+            var w9 = lst_bMax[8] * skalaWymiarowa;
+            var w10 = lst_bMax[9] * skalaWymiarowa;
+            var w11 = lst_bMax[10] * skalaWymiarowa;
+            var w12 = lst_bMax[11] * skalaWymiarowa;
+            var w13 = lst_bMax[12] * skalaWymiarowa;
+            var w14 = lst_bMax[13] * skalaWymiarowa;
+            var w15 = lst_bMax[14] * skalaWymiarowa;
+            var w16 = lst_bMax[15] * skalaWymiarowa;
+            var w17 = lst_bMax[16] * skalaWymiarowa;
 
             // A row is 10 units and the text 3 units, both scaled by DIMSCALE. For example, at
             // DIMSCALE 50 a row is 500 high.
-            double hWiersza = 10 * dimZomSkala; //10 mm
-            double hRamki = 3 * dimZomSkala;
+            double hWiersza = 10 * skalaWymiarowa; //10 mm
+            double hRamki = 3 * skalaWymiarowa;
 
             double odstep = 0;
             int wierszNr = 0;
@@ -131,12 +131,12 @@ namespace CAD_ZestawienieBlokow.Dane
                 // Rows stack perpendicular to the UCS X direction, going down (kat - π/2). Each
                 // row is one row height lower, so at DIMSCALE 1 row 2 starts 20 below the picked
                 // point.
-                Point2d pStart = PolarPoint(new Point2d(pktStart2.X, pktStart2.Y), kat - (Math.PI / 2), wierszNr * hWiersza);
+                Point2d pStart = PolarPoint(new Point2d(pktStartWCS.X, pktStartWCS.Y), kat - (Math.PI / 2), wierszNr * hWiersza);
                 // A null cell draws neither frame nor text.
                 if (el.Cell1 != null)
                 {
 
-                    RysujRamkeZTekstem(el.Cell1, PolarPoint(pStart, kat, odstep += 0), kat, w1, hWiersza, hRamki);
+                    RysujRamkeZTekstem(el.Cell1, PolarPoint(pStart, kat, odstep), kat, w1, hWiersza, hRamki);
 
                 }
                 // The offset grows by the width of the column before each cell, drawn or not, so
@@ -412,12 +412,12 @@ namespace CAD_ZestawienieBlokow.Dane
             return 1;
         }
 
-        private static double DajSzerokoscTekstu(string w1)
+        private static double DajSzerokoscTekstu(string tekst)
         {
             // Width is estimated from the character count, not measured from the rendered text.
             // For example, 10 characters gives 10 × 2.2 + 10 = 32 units before the DIMSCALE
             // factor.
-            double max = w1.Length * 2.2 + 10;
+            double max = tekst.Length * 2.2 + 10;
             return max;
         }
 
@@ -425,7 +425,7 @@ namespace CAD_ZestawienieBlokow.Dane
         /// Draws one cell: a closed rectangle frame of width b and height h starting at point2d
         /// along ang1, with the text centred inside.
         /// </summary>
-        private static void RysujRamkeZTekstem(string w1, Point2d point2d, double ang1, double b, double h, double hT)
+        private static void RysujRamkeZTekstem(string tekst, Point2d point2d, double ang1, double b, double h, double hT)
         {
             List<Point2d> lstPkt = new List<Point2d>();
             Point2d p1 = new Point2d(point2d.X, point2d.Y);
@@ -446,7 +446,7 @@ namespace CAD_ZestawienieBlokow.Dane
 
             // The text is centred on the midpoint of the diagonal p1–p3, which is the middle of
             // the frame, and turned by the frame's angle.
-            AddMText(new Point2d((p1.X + p3.X) / 2, (p1.Y + p3.Y) / 2), w1, ang1, hT, "WykazaBlokow-Teksty", GET_KOLOR("025"), h, b);
+            AddMText(new Point2d((p1.X + p3.X) / 2, (p1.Y + p3.Y) / 2), tekst, ang1, hT, "WykazaBlokow-Teksty", GET_KOLOR("025"), h, b);
 
 
         }
@@ -462,7 +462,7 @@ namespace CAD_ZestawienieBlokow.Dane
         }
         public static double GetAngleOfUCS()
         {
-            Point3d p1 = new Point3d(+0, 0, 0);
+            Point3d p1 = new Point3d(0, 0, 0);
             Point3d p2 = new Point3d(100, 0, 0);
             Editor editor = Application.DocumentManager.MdiActiveDocument.Editor;
             p1 = p1.TransformBy(editor.CurrentUserCoordinateSystem);
@@ -474,11 +474,10 @@ namespace CAD_ZestawienieBlokow.Dane
             return v1.GetAngleTo(Vector3d.XAxis, Vector3d.ZAxis.Negate());
         }
 
-        public static Point3d? GetPointsFromUser()
+        public static Point3d? GetPointFromUser()
         {
 
             Document acDoc = Application.DocumentManager.MdiActiveDocument;
-            Database acCurDb = acDoc.Database;
 
             PromptPointOptions ptOpt = new PromptPointOptions("");
             ptOpt.Message = "\nWskaż punkt wstawienia tabeli: ";

@@ -343,14 +343,14 @@ namespace CAD_ZestawienieBlokow.Wynik
         /// When filtering is on, the value must match an entry in the filter list exactly,
         /// including case. A column without filtering accepts every value.
         /// </summary>
-        private bool CzySpelnaKryteriaFiltrow(string wartosc123, Kolumna daneKolumny)
+        private bool CzySpelnaKryteriaFiltrow(string wartosc, Kolumna daneKolumny)
         {
             bool czyFiltrowane = daneKolumny.BCzyFiltr;
             ObservableCollection<string> filtry = daneKolumny.LstFiltrStringiPoFiltrowaniu;
 
             if (czyFiltrowane)
             {
-                if (filtry.Contains(wartosc123))
+                if (filtry.Contains(wartosc))
                 {
                     return true;
                 }
