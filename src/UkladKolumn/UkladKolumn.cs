@@ -303,7 +303,7 @@ namespace CAD_ZestawienieBlokow.UkladKolumn
         /// </summary>
         internal void DodajKolumne(Kolumna kk)
         {
-            UstawDaneDlaKol1(kk);
+            UstawDaneDlaKolumny(kk);
         }
         #region Konstruktory
         /// <summary>
@@ -318,14 +318,14 @@ namespace CAD_ZestawienieBlokow.UkladKolumn
             CzyKolWidoczna13 = false; CzyKolWidoczna14 = false; CzyKolWidoczna15 = false; CzyKolWidoczna16 = false;
             foreach (var item in kk.LstKolumna)
             {
-                UstawDaneDlaKol1(item);
+                UstawDaneDlaKolumny(item);
             }
         }
         /// <summary>
         /// Copies every setting of one Kolumna into the slot chosen by its IDKolumny and marks that
         /// slot visible. An ID outside K1..K16 falls to default and changes nothing.
         /// </summary>
-        private void UstawDaneDlaKol1(Kolumna item)
+        private void UstawDaneDlaKolumny(Kolumna item)
         {
             switch (item.IDKolumny)
             {
@@ -336,7 +336,7 @@ namespace CAD_ZestawienieBlokow.UkladKolumn
                     CzySortowana1 = item.CzySortowac;
                     // Only Rosnacy counts as ascending. Every other direction value is stored as
                     // false and later read back as Malejacy.
-                    CzySortowanieRosnace1 = (item.KierunekSortowania==eKierunekSortowania.Rosnacy ? true : false);                    
+                    CzySortowanieRosnace1 = item.KierunekSortowania == eKierunekSortowania.Rosnacy;
                     // The priority goes through the same text conversion as
                     // UstawKolejnoscSortowaniaDla. For example, 2 becomes "2" and 5 becomes "-".
                     SK1 = DajStringKolejnosciSortowania(item.KolejnoscSortowania);
@@ -347,7 +347,7 @@ namespace CAD_ZestawienieBlokow.UkladKolumn
                     CzySK2 = item.CzySumowanie;
                     CzyFiltr2 = item.BCzyFiltr;
                     CzySortowana2 = item.CzySortowac;
-                    CzySortowanieRosnace2 = (item.KierunekSortowania == eKierunekSortowania.Rosnacy ? true : false);
+                    CzySortowanieRosnace2 = item.KierunekSortowania == eKierunekSortowania.Rosnacy;
                     SK2 = DajStringKolejnosciSortowania(item.KolejnoscSortowania);
                     CzyKolWidoczna2 = true;
                     break;
@@ -356,7 +356,7 @@ namespace CAD_ZestawienieBlokow.UkladKolumn
                     CzySK3 = item.CzySumowanie;
                     CzyFiltr3 = item.BCzyFiltr;
                     CzySortowana3 = item.CzySortowac;
-                    CzySortowanieRosnace3 = (item.KierunekSortowania == eKierunekSortowania.Rosnacy ? true : false);
+                    CzySortowanieRosnace3 = item.KierunekSortowania == eKierunekSortowania.Rosnacy;
                     SK3 = DajStringKolejnosciSortowania(item.KolejnoscSortowania);
                     CzyKolWidoczna3 = true;
                     break;
@@ -365,7 +365,7 @@ namespace CAD_ZestawienieBlokow.UkladKolumn
                     CzySK4 = item.CzySumowanie;
                     CzyFiltr4 = item.BCzyFiltr;
                     CzySortowana4 = item.CzySortowac;
-                    CzySortowanieRosnace4 = (item.KierunekSortowania == eKierunekSortowania.Rosnacy ? true : false);
+                    CzySortowanieRosnace4 = item.KierunekSortowania == eKierunekSortowania.Rosnacy;
                     SK4 = DajStringKolejnosciSortowania(item.KolejnoscSortowania);
                     CzyKolWidoczna4 = true;
                     break;
@@ -374,7 +374,7 @@ namespace CAD_ZestawienieBlokow.UkladKolumn
                     CzySK5 = item.CzySumowanie;
                     CzyFiltr5 = item.BCzyFiltr;
                     CzySortowana5 = item.CzySortowac;
-                    CzySortowanieRosnace5 = (item.KierunekSortowania == eKierunekSortowania.Rosnacy ? true : false);
+                    CzySortowanieRosnace5 = item.KierunekSortowania == eKierunekSortowania.Rosnacy;
                     SK5 = DajStringKolejnosciSortowania(item.KolejnoscSortowania);
                     CzyKolWidoczna5 = true;
                     break;
@@ -383,7 +383,7 @@ namespace CAD_ZestawienieBlokow.UkladKolumn
                     CzySK6 = item.CzySumowanie;
                     CzyFiltr6 = item.BCzyFiltr;
                     CzySortowana6 = item.CzySortowac;
-                    CzySortowanieRosnace6 = (item.KierunekSortowania == eKierunekSortowania.Rosnacy ? true : false);
+                    CzySortowanieRosnace6 = item.KierunekSortowania == eKierunekSortowania.Rosnacy;
                     SK6 = DajStringKolejnosciSortowania(item.KolejnoscSortowania);
                     CzyKolWidoczna6 = true;
                     break;
@@ -392,7 +392,7 @@ namespace CAD_ZestawienieBlokow.UkladKolumn
                     CzySK7 = item.CzySumowanie;
                     CzyFiltr7 = item.BCzyFiltr;
                     CzySortowana7 = item.CzySortowac;
-                    CzySortowanieRosnace7 = (item.KierunekSortowania == eKierunekSortowania.Rosnacy ? true : false);
+                    CzySortowanieRosnace7 = item.KierunekSortowania == eKierunekSortowania.Rosnacy;
                     SK7 = DajStringKolejnosciSortowania(item.KolejnoscSortowania);
                     CzyKolWidoczna7 = true;
                     break;
@@ -401,7 +401,7 @@ namespace CAD_ZestawienieBlokow.UkladKolumn
                     CzySK8 = item.CzySumowanie;
                     CzyFiltr8 = item.BCzyFiltr;
                     CzySortowana8 = item.CzySortowac;
-                    CzySortowanieRosnace8 = (item.KierunekSortowania == eKierunekSortowania.Rosnacy ? true : false);
+                    CzySortowanieRosnace8 = item.KierunekSortowania == eKierunekSortowania.Rosnacy;
                     SK8 = DajStringKolejnosciSortowania(item.KolejnoscSortowania);
                     CzyKolWidoczna8 = true;
                     break;
@@ -410,7 +410,7 @@ namespace CAD_ZestawienieBlokow.UkladKolumn
                     CzySK9 = item.CzySumowanie;
                     CzyFiltr9 = item.BCzyFiltr;
                     CzySortowana9 = item.CzySortowac;
-                    CzySortowanieRosnace9 = (item.KierunekSortowania == eKierunekSortowania.Rosnacy ? true : false);
+                    CzySortowanieRosnace9 = item.KierunekSortowania == eKierunekSortowania.Rosnacy;
                     SK9 = DajStringKolejnosciSortowania(item.KolejnoscSortowania);
                     CzyKolWidoczna9 = true;
                     break;
@@ -419,7 +419,7 @@ namespace CAD_ZestawienieBlokow.UkladKolumn
                     CzySK10 = item.CzySumowanie;
                     CzyFiltr10 = item.BCzyFiltr;
                     CzySortowana10 = item.CzySortowac;
-                    CzySortowanieRosnace10 = (item.KierunekSortowania == eKierunekSortowania.Rosnacy ? true : false);
+                    CzySortowanieRosnace10 = item.KierunekSortowania == eKierunekSortowania.Rosnacy;
                     SK10 = DajStringKolejnosciSortowania(item.KolejnoscSortowania);
                     CzyKolWidoczna10 = true;
                     break;
@@ -428,7 +428,7 @@ namespace CAD_ZestawienieBlokow.UkladKolumn
                     CzySK11 = item.CzySumowanie;
                     CzyFiltr11 = item.BCzyFiltr;
                     CzySortowana11 = item.CzySortowac;
-                    CzySortowanieRosnace11 = (item.KierunekSortowania == eKierunekSortowania.Rosnacy ? true : false);
+                    CzySortowanieRosnace11 = item.KierunekSortowania == eKierunekSortowania.Rosnacy;
                     SK11 = DajStringKolejnosciSortowania(item.KolejnoscSortowania);
                     CzyKolWidoczna11 = true;
                     break;
@@ -437,7 +437,7 @@ namespace CAD_ZestawienieBlokow.UkladKolumn
                     CzySK12 = item.CzySumowanie;
                     CzyFiltr12 = item.BCzyFiltr;
                     CzySortowana12 = item.CzySortowac;
-                    CzySortowanieRosnace12 = (item.KierunekSortowania == eKierunekSortowania.Rosnacy ? true : false);
+                    CzySortowanieRosnace12 = item.KierunekSortowania == eKierunekSortowania.Rosnacy;
                     SK12 = DajStringKolejnosciSortowania(item.KolejnoscSortowania);
                     CzyKolWidoczna12 = true;
                     break;
@@ -446,7 +446,7 @@ namespace CAD_ZestawienieBlokow.UkladKolumn
                     CzySK13 = item.CzySumowanie;
                     CzyFiltr13 = item.BCzyFiltr;
                     CzySortowana13 = item.CzySortowac;
-                    CzySortowanieRosnace13 = (item.KierunekSortowania == eKierunekSortowania.Rosnacy ? true : false);
+                    CzySortowanieRosnace13 = item.KierunekSortowania == eKierunekSortowania.Rosnacy;
                     SK13 = DajStringKolejnosciSortowania(item.KolejnoscSortowania);
                     CzyKolWidoczna13 = true;
                     break;
@@ -455,7 +455,7 @@ namespace CAD_ZestawienieBlokow.UkladKolumn
                     CzySK14 = item.CzySumowanie;
                     CzyFiltr14 = item.BCzyFiltr;
                     CzySortowana14 = item.CzySortowac;
-                    CzySortowanieRosnace14 = (item.KierunekSortowania == eKierunekSortowania.Rosnacy ? true : false);
+                    CzySortowanieRosnace14 = item.KierunekSortowania == eKierunekSortowania.Rosnacy;
                     SK14 = DajStringKolejnosciSortowania(item.KolejnoscSortowania);
                     CzyKolWidoczna14 = true;
                     break;
@@ -464,7 +464,7 @@ namespace CAD_ZestawienieBlokow.UkladKolumn
                     CzySK15 = item.CzySumowanie;
                     CzyFiltr15 = item.BCzyFiltr;
                     CzySortowana15 = item.CzySortowac;
-                    CzySortowanieRosnace15 = (item.KierunekSortowania == eKierunekSortowania.Rosnacy ? true : false);
+                    CzySortowanieRosnace15 = item.KierunekSortowania == eKierunekSortowania.Rosnacy;
                     SK15 = DajStringKolejnosciSortowania(item.KolejnoscSortowania);
                     CzyKolWidoczna15 = true;
                     break;
@@ -473,7 +473,7 @@ namespace CAD_ZestawienieBlokow.UkladKolumn
                     CzySK16 = item.CzySumowanie;
                     CzyFiltr16 = item.BCzyFiltr;
                     CzySortowana16 = item.CzySortowac;
-                    CzySortowanieRosnace16 = (item.KierunekSortowania == eKierunekSortowania.Rosnacy ? true : false);
+                    CzySortowanieRosnace16 = item.KierunekSortowania == eKierunekSortowania.Rosnacy;
                     SK16 = DajStringKolejnosciSortowania(item.KolejnoscSortowania);
                     CzyKolWidoczna16 = true;
                     break;
@@ -512,9 +512,9 @@ namespace CAD_ZestawienieBlokow.UkladKolumn
         /// Stores a numeric priority as display text for one column. Numbers above 3 are shown as
         /// "-".
         /// </summary>
-        internal void UstawKolejnoscSortowaniaDla(int idkkkkkk, int kolejnoscSortowania)
+        internal void UstawKolejnoscSortowaniaDla(int iKol, int kolejnoscSortowania)
         {
-            switch (idkkkkkk)
+            switch (iKol)
             {
                 case 1: { SK1 = DajStringKolejnosciSortowania(kolejnoscSortowania); } break;
                 case 2: { SK2 = DajStringKolejnosciSortowania(kolejnoscSortowania); } break;
@@ -553,7 +553,7 @@ namespace CAD_ZestawienieBlokow.UkladKolumn
         /// </summary>
         internal void UstawWidocznosc(int iKol, Visibility wnw)
         {
-            bool czywidoc = (wnw == Visibility.Visible ? true : false);
+            bool czywidoc = wnw == Visibility.Visible;
             switch (iKol)
             {
                 case 1: { CzyKolWidoczna1 = czywidoc; } break;
