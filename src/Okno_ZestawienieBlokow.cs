@@ -42,7 +42,7 @@ namespace CAD_ZestawienieBlokow
             else
             {
                 ucwpF_UkladKolumn1.UstawJakoWidoczne();
-                ucwpF_UkladKolumn1.UstawKolekcjeKolumn1("01");
+                ucwpF_UkladKolumn1.UstawKolekcjeKolumn("01");
                 ucwpF_UkladKolumn1.UstawWidocznoscPodgladuIPrzyciskowEksportu(false);
                 this.Width = ucwpF_UkladKolumn1.DajSzerokosc();
                 this.Height = 600;

@@ -1,21 +1,18 @@
 namespace CAD_ZestawienieBlokow.UkladKolumn
 {
-    using global::System;
-    using global::System.Collections.Generic;
-    using global::System.Collections.ObjectModel;
-    using global::System.Diagnostics;
-    using global::System.IO;
-    using global::System.Linq;
-    using global::System.Windows;
-    using global::System.Windows.Controls;
+    using System;
+    using System.Collections.Generic;
+    using System.Collections.ObjectModel;
+    using System.Diagnostics;
+    using System.IO;
+    using System.Linq;
+    using System.Windows;
+    using System.Windows.Controls;
     using CAD_ZestawienieBlokow.Dane;
     using CAD_ZestawienieBlokow.Kolumny;
     using CAD_ZestawienieBlokow.Wynik;
-    using Button = global::System.Windows.Controls.Button;
-    using MessageBox = global::System.Windows.MessageBox;
-    using UserControl = global::System.Windows.Controls.UserControl;
 
-    public partial class ColumnLayoutControl : global::System.Windows.Controls.UserControl, global::System.ComponentModel.INotifyPropertyChanged
+    public partial class ColumnLayoutControl : UserControl, System.ComponentModel.INotifyPropertyChanged
     {
         // wiaze wielkosci kazdej z kolumn
         public KolekcjaKolumn ColumnSet;
@@ -26,7 +23,7 @@ namespace CAD_ZestawienieBlokow.UkladKolumn
         {
             if (PropertyChanged != null)
             {
-                PropertyChanged(this, new global::System.ComponentModel.PropertyChangedEventArgs(name));
+                PropertyChanged(this, new System.ComponentModel.PropertyChangedEventArgs(name));
             }
         }
 
@@ -54,7 +51,7 @@ namespace CAD_ZestawienieBlokow.UkladKolumn
 
         public ObservableCollection<Wiersz> lstWyniki = new ObservableCollection<Wiersz>();
 
-        public event global::System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
+        public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
 
         public event Action<string, string> PokazanoWyniki;
         public event Action<string, string> ZmianaWariantu;
@@ -96,19 +93,19 @@ namespace CAD_ZestawienieBlokow.UkladKolumn
         {
             Button Btn = (Button)sender;
 
-            global::System.Windows.Point pp = Btn.PointToScreen(new global::System.Windows.Point(0, 0));
+            System.Windows.Point pp = Btn.PointToScreen(new System.Windows.Point(0, 0));
 
-            string SS = Btn.Name;
+            string nazwaPrzycisku = Btn.Name;
 
             Rejestry.ZapiszDaneWRejestrach(DDZB.WybranyDaneBloku.Nazwa, WybranaWersjaZestawieniaBloku,
-                                            SS, pp.X, pp.Y);
+                                            nazwaPrzycisku, pp.X, pp.Y);
 
             string sciezkaDoPlikuWymiany = Rejestry.DajSciezkeDoPlikuWymianyDlaAktualnegoBloku(DDZB.WybranyDaneBloku.Nazwa, WybranaWersjaZestawieniaBloku);
             // The file is deleted first, so the serializer always starts with a new file.
             try { File.Delete(sciezkaDoPlikuWymiany); }
-            catch (global::System.Exception eiD)
+            catch (System.Exception ex)
             {
-                Console.WriteLine("The deletion failed: {0}", eiD.Message);
+                Console.WriteLine("The deletion failed: {0}", ex.Message);
             }
 
             Serializer.SerializeObjectToXMLFile(ColumnSet, sciezkaDoPlikuWymiany);
@@ -122,14 +119,14 @@ namespace CAD_ZestawienieBlokow.UkladKolumn
             processStartInfo.UseShellExecute = false;
             try
             {
-                using (global::System.Diagnostics.Process process = global::System.Diagnostics.Process.Start(processStartInfo))
+                using (System.Diagnostics.Process process = System.Diagnostics.Process.Start(processStartInfo))
                 {
                     // Waiting keeps the UI blocked until the editor closes, so the file is read
                     // only after it has been written.
                     process.WaitForExit();
                 }
             }
-            catch (global::System.Exception ex)
+            catch (System.Exception ex)
             {
                 MessageBox.Show(ex.Message);
             }
@@ -137,13 +134,13 @@ namespace CAD_ZestawienieBlokow.UkladKolumn
             OdczytajDaneKolekcjiKolumnZPliku(sciezkaDoPlikuWymiany);
 
 
-            int iNrKolumny = Int32.Parse(SS.Substring(1, 2));
+            int iNrKolumny = Int32.Parse(nazwaPrzycisku.Substring(1, 2));
 
-            var kkk = DajKolumneZ_kolKol(iNrKolumny);
+            var kolumna = DajKolumneZ_kolKol(iNrKolumny);
 
-            listUK[0].UstawNaglowek(iNrKolumny, kkk.Naglowek1);
+            listUK[0].UstawNaglowek(iNrKolumny, kolumna.Naglowek1);
 
-            listUK[0].UstawCzySortowana(iNrKolumny, kkk.CzyAtrybutLubFormula);
+            listUK[0].UstawCzySortowana(iNrKolumny, kolumna.CzyAtrybutLubFormula);
 
 
             UstawWidocznoscKolumnINaglowkiKolumn();
@@ -160,14 +157,14 @@ namespace CAD_ZestawienieBlokow.UkladKolumn
         {
             Button Btn = (Button)sender;
 
-            global::System.Windows.Point pp = Btn.PointToScreen(new global::System.Windows.Point(0, 0));
+            System.Windows.Point pp = Btn.PointToScreen(new System.Windows.Point(0, 0));
 
-            string SS = Btn.Name;
+            string nazwaPrzycisku = Btn.Name;
 
             Rejestry.ZapiszDaneWRejestrach(DDZB.WybranyDaneBloku.Nazwa, WybranaWersjaZestawieniaBloku,
-                                        SS, pp.X, pp.Y);
+                                        nazwaPrzycisku, pp.X, pp.Y);
 
-            int intIDKol = int.Parse(SS.Substring(1, 2));
+            int intIDKol = int.Parse(nazwaPrzycisku.Substring(1, 2));
 
             var kolumna = DajKolumneZ_kolKol(intIDKol);
 
@@ -188,9 +185,9 @@ namespace CAD_ZestawienieBlokow.UkladKolumn
 
             string sciezkaDoPlikuWymiany = Rejestry.DajSciezkeDoPlikuWymianyDlaAktualnegoBloku(DDZB.WybranyDaneBloku.Nazwa, WybranaWersjaZestawieniaBloku);
             try { File.Delete(sciezkaDoPlikuWymiany); }
-            catch (global::System.Exception eiD)
+            catch (System.Exception ex)
             {
-                Console.WriteLine("The deletion failed: {0}", eiD.Message);
+                Console.WriteLine("The deletion failed: {0}", ex.Message);
             }
 
             Serializer.SerializeObjectToXMLFile(ColumnSet, sciezkaDoPlikuWymiany);
@@ -202,12 +199,12 @@ namespace CAD_ZestawienieBlokow.UkladKolumn
             processStartInfo.FileName = "Filtrowanie.exe";
             try
             {
-                using (global::System.Diagnostics.Process process = global::System.Diagnostics.Process.Start(processStartInfo))
+                using (System.Diagnostics.Process process = System.Diagnostics.Process.Start(processStartInfo))
                 {
                     process.WaitForExit();
                 }
             }
-            catch (global::System.Exception ex)
+            catch (System.Exception ex)
             {
                 MessageBox.Show(ex.Message);
             }
@@ -216,12 +213,10 @@ namespace CAD_ZestawienieBlokow.UkladKolumn
 
             OdczytajDaneKolekcjiKolumnZPliku(sciezkaDoPlikuWymiany);
 
-            int intIDKol2 = int.Parse(SS.Substring(1, 2));
-
-            var kolumna2 = DajKolumneZ_kolKol(intIDKol2);
+            var kolumna2 = DajKolumneZ_kolKol(intIDKol);
 
 
-            listUK[0].UstawCzyFiltr(intIDKol2, kolumna2.BCzyFiltr);
+            listUK[0].UstawCzyFiltr(intIDKol, kolumna2.BCzyFiltr);
 
 
             UstawWidocznoscKolumnINaglowkiKolumn();
@@ -237,8 +232,8 @@ namespace CAD_ZestawienieBlokow.UkladKolumn
         /// </summary>
         private void UsunFiltruj_Click(object sender, RoutedEventArgs e)
         {
-            string SS = ((Button)sender).Name;
-            int intIDKol = int.Parse(SS.Substring(1, 2));
+            string nazwaPrzycisku = ((Button)sender).Name;
+            int intIDKol = int.Parse(nazwaPrzycisku.Substring(1, 2));
 
             var kolumna = DajKolumneZ_kolKol(intIDKol);
 
@@ -252,12 +247,7 @@ namespace CAD_ZestawienieBlokow.UkladKolumn
             kolumna.SFiltrLiczWartosc2 = "";
             kolumna.SFiltrSlowny = "";
 
-            int intIDKol2 = int.Parse(SS.Substring(1, 2));
-
-            var kolumna2 = DajKolumneZ_kolKol(intIDKol2);
-
-
-            listUK[0].UstawCzyFiltr(intIDKol2, kolumna2.BCzyFiltr);
+            listUK[0].UstawCzyFiltr(intIDKol, kolumna.BCzyFiltr);
             UstawWidocznoscKolumnINaglowkiKolumn();
 
             UstawWidocznoscPodgladuIPrzyciskowEksportu(false);
@@ -270,8 +260,8 @@ namespace CAD_ZestawienieBlokow.UkladKolumn
         /// </summary>
         private void KierunekSorotowaniaKol_Click(object sender, RoutedEventArgs e)
         {
-            string SS = ((Button)sender).Name;
-            int intIDKol = int.Parse(SS.Substring(1, 2));
+            string nazwaPrzycisku = ((Button)sender).Name;
+            int intIDKol = int.Parse(nazwaPrzycisku.Substring(1, 2));
 
             var kolKol_i = DajKolumneZ_kolKol(intIDKol);
             kolKol_i.KierunekSortowania = kolKol_i.KierunekSortowania == eKierunekSortowania.Rosnacy ? eKierunekSortowania.Malejacy : eKierunekSortowania.Rosnacy;
@@ -287,8 +277,8 @@ namespace CAD_ZestawienieBlokow.UkladKolumn
 
         private void WaznoscSortowaniaMinus_Click(object sender, RoutedEventArgs e)
         {
-            string SS = ((Button)sender).Name;
-            int intIDKol = int.Parse(SS.Substring(1, 2));
+            string nazwaPrzycisku = ((Button)sender).Name;
+            int intIDKol = int.Parse(nazwaPrzycisku.Substring(1, 2));
 
             ZmienKolejnoscSortowania(intIDKol, -1);
 
@@ -298,8 +288,8 @@ namespace CAD_ZestawienieBlokow.UkladKolumn
 
         private void WaznoscSortowaniaPlus_Click(object sender, RoutedEventArgs e)
         {
-            string SS = ((Button)sender).Name;
-            int intIDKol = int.Parse(SS.Substring(1, 2));
+            string nazwaPrzycisku = ((Button)sender).Name;
+            int intIDKol = int.Parse(nazwaPrzycisku.Substring(1, 2));
             ZmienKolejnoscSortowania(intIDKol, 1);
 
 
@@ -313,8 +303,8 @@ namespace CAD_ZestawienieBlokow.UkladKolumn
         /// </summary>
         private void Delet_Click(object sender, RoutedEventArgs e)
         {
-            string SS = ((Button)sender).Name;
-            int intIDKol = int.Parse(SS.Substring(1, 2));
+            string nazwaPrzycisku = ((Button)sender).Name;
+            int intIDKol = int.Parse(nazwaPrzycisku.Substring(1, 2));
 
             UkryjKolumne(intIDKol);
             UsunKolumneZ_kolKol(intIDKol);
@@ -330,8 +320,8 @@ namespace CAD_ZestawienieBlokow.UkladKolumn
         private void Dodaj_OnClic(object sender, RoutedEventArgs e)
         {
             Button Btn = (Button)sender;
-            string SS = Btn.Name;
-            int intIDKol = int.Parse(SS.Substring(1, 2));
+            string nazwaPrzycisku = Btn.Name;
+            int intIDKol = int.Parse(nazwaPrzycisku.Substring(1, 2));
 
             int displayIndex = dataGrid.Columns[intIDKol].DisplayIndex;
 
@@ -346,14 +336,14 @@ namespace CAD_ZestawienieBlokow.UkladKolumn
             }
 
             // Returns 0 when all 16 columns are shown, and then nothing is added.
-            int NrKolRecznie1 = PokazPierwszaWolna();
+            int nrNowejKolumny = PokazPierwszaWolna();
 
 
-            if (NrKolRecznie1 > 0 && NrKolRecznie1 < 17)
+            if (nrNowejKolumny > 0 && nrNowejKolumny < 17)
             {
                 // A new column starts as an Lp column of type Int with no values and empty
                 // headers; the ID is the grid column being revealed.
-                Kolumna kolKol_i = new Kolumna((eIDKolumny)NrKolRecznie1, eTypDanychWKolumnie.Lp, eTypZmiennej.Int, new List<string> { }, "", "");
+                Kolumna kolKol_i = new Kolumna((eIDKolumny)nrNowejKolumny, eTypDanychWKolumnie.Lp, eTypZmiennej.Int, new List<string> { }, "", "");
 
 
                 ColumnSet.LstKolumna.Add(kolKol_i);
@@ -361,7 +351,7 @@ namespace CAD_ZestawienieBlokow.UkladKolumn
 
 
 
-                dataGrid.Columns[NrKolRecznie1].DisplayIndex = displayIndex + 1;
+                dataGrid.Columns[nrNowejKolumny].DisplayIndex = displayIndex + 1;
 
                 UstawWidocznoscKolumnINaglowkiKolumn();
 
@@ -378,14 +368,14 @@ namespace CAD_ZestawienieBlokow.UkladKolumn
         /// </summary>
         private void Sumowanie_Checked(object sender, RoutedEventArgs e)
         {
-            var kk = (System.Windows.Controls.CheckBox)sender;
+            var poleWyboru = (CheckBox)sender;
 
 
-            string SS = kk.Name;
-            int intIDKol = int.Parse(SS.Substring(1, 2));
+            string nazwaPrzycisku = poleWyboru.Name;
+            int intIDKol = int.Parse(nazwaPrzycisku.Substring(1, 2));
             var kolumna = DajKolumneZ_kolKol(intIDKol);
 
-            kolumna.CzySumowanie = kk.IsChecked == true;
+            kolumna.CzySumowanie = poleWyboru.IsChecked == true;
 
 
             listUK[0].UstawCzySumowanie(intIDKol, kolumna.CzySumowanie);
@@ -441,15 +431,15 @@ namespace CAD_ZestawienieBlokow.UkladKolumn
             // iLP counts every instance of the selected block, including ones the filter drops.
             // The Lp cells are rewritten after sorting.
             int iLP = 1;
-            foreach (DaneBloku boi in DDZB.LstDaneWszystkichBlokow)
+            foreach (DaneBloku blok in DDZB.LstDaneWszystkichBlokow)
             {
-                if (boi.Nazwa == DDZB.WybranyDaneBloku.Nazwa)
+                if (blok.Nazwa == DDZB.WybranyDaneBloku.Nazwa)
                 {
-                    var wor = new Wiersz(ColumnSet, boi, lstNrWK, iLP, true);
+                    var wiersz = new Wiersz(ColumnSet, blok, lstNrWK, iLP, true);
 
-                    if (wor.czyIdzieDoWynikow)
+                    if (wiersz.czyIdzieDoWynikow)
                     {
-                        lstWynikiNiesortowane.Add(new Wiersz(ColumnSet, boi, lstNrWK, iLP, true));
+                        lstWynikiNiesortowane.Add(wiersz);
                     }
 
 
@@ -497,9 +487,9 @@ namespace CAD_ZestawienieBlokow.UkladKolumn
             string sciezkaDoPlikuWymiany = Rejestry.DajSciezkeDoPlikuWymianyDlaAktualnegoBloku(DDZB.WybranyDaneBloku.Nazwa, WybranaWersjaZestawieniaBloku);
 
             try { File.Delete(sciezkaDoPlikuWymiany); }
-            catch (global::System.Exception dg)
+            catch (System.Exception ex)
             {
-                Console.WriteLine("The deletion failed: {0}", dg.Message);
+                Console.WriteLine("The deletion failed: {0}", ex.Message);
             }
 
             Serializer.SerializeObjectToXMLFile(ColumnSet, sciezkaDoPlikuWymiany);
@@ -520,9 +510,7 @@ namespace CAD_ZestawienieBlokow.UkladKolumn
 
             for (int i = 0; i < 16; i++)
             {
-                {
-                    lstCzySortowac.Add(lstNrWK.Count > i ? DajKolumneZ_kolKol(lstNrWK[i]).CzySortowac : false);
-                }
+                lstCzySortowac.Add(lstNrWK.Count > i ? DajKolumneZ_kolKol(lstNrWK[i]).CzySortowac : false);
             }
 
 
@@ -530,26 +518,26 @@ namespace CAD_ZestawienieBlokow.UkladKolumn
             List<int> lstKolejnoscSortowania = new List<int>();
             for (int i = 0; i < 16; i++)
             {
-                {lstKolejnoscSortowania.Add(lstNrWK.Count > i ? DajKolumneZ_kolKol(lstNrWK[i]).KolejnoscSortowania : 4); }
+                lstKolejnoscSortowania.Add(lstNrWK.Count > i ? DajKolumneZ_kolKol(lstNrWK[i]).KolejnoscSortowania : 4);
             }
 
 
             List<int> lstDokladnoscSortowania = new List<int>();
             for (int i = 0; i < 16; i++)
             {
-                { lstDokladnoscSortowania.Add(lstNrWK.Count > i ? DajKolumneZ_kolKol(lstNrWK[i]).Dokladnosc : 4); }
+                lstDokladnoscSortowania.Add(lstNrWK.Count > i ? DajKolumneZ_kolKol(lstNrWK[i]).Dokladnosc : 4);
             }
 
             List<eTypZmiennej> lstTypZmiennej = new List<eTypZmiennej>();
             for (int i = 0; i < 16; i++)
             {
-                {lstTypZmiennej.Add(lstNrWK.Count > i ? DajKolumneZ_kolKol(lstNrWK[i]).TypZmiennej : eTypZmiennej.String); }
+                lstTypZmiennej.Add(lstNrWK.Count > i ? DajKolumneZ_kolKol(lstNrWK[i]).TypZmiennej : eTypZmiennej.String);
             }
 
             List<eKierunekSortowania> lstKierunekSortowania = new List<eKierunekSortowania>();
             for (int i = 0; i < 16; i++)
             {
-                { lstKierunekSortowania.Add(lstNrWK.Count > i ? DajKolumneZ_kolKol(lstNrWK[i]).KierunekSortowania : eKierunekSortowania.Rosnacy); }
+                lstKierunekSortowania.Add(lstNrWK.Count > i ? DajKolumneZ_kolKol(lstNrWK[i]).KierunekSortowania : eKierunekSortowania.Rosnacy);
             }
 
 
@@ -701,12 +689,12 @@ namespace CAD_ZestawienieBlokow.UkladKolumn
 
             foreach (Wiersz wii in lstWynikiNiesortowane)
             {
-                string wwari = wii.DajWartoscDlaKolumny(ki);
+                string wartosc = wii.DajWartoscDlaKolumny(ki);
 
                 if (tz == eTypZmiennej.String)
                 {
 
-                    if (wwari == strKi)
+                    if (wartosc == strKi)
                     {
                         blokwtymsamym.Add(wii);
                     }
@@ -715,10 +703,10 @@ namespace CAD_ZestawienieBlokow.UkladKolumn
 
                 else
                 {
-                    double doub_wwari = (tz == eTypZmiennej.Int) ? (int)stringToDouble11(wwari) : Math.Round(stringToDouble11(wwari), dokladnosc);
-                    double doub_strawari = stringToDouble11(strKi);
+                    double liczbaWiersza = (tz == eTypZmiennej.Int) ? (int)stringToDouble(wartosc) : Math.Round(stringToDouble(wartosc), dokladnosc);
+                    double liczbaKlucza = stringToDouble(strKi);
 
-                    if (doub_wwari == doub_strawari)
+                    if (liczbaWiersza == liczbaKlucza)
                     {
                         blokwtymsamym.Add(wii);
                     }
@@ -738,74 +726,74 @@ namespace CAD_ZestawienieBlokow.UkladKolumn
         /// Double columns are sorted numerically and written back rounded to dokladnosc places.
         /// Each key appears once, so "5" and "5.0" give one group. Text columns are sorted as text.
         /// </summary>
-        private List<string> DAJ_lstStr_dla_ki(List<Wiersz> lstWynikiNiesortowane, eKierunekSortowania kierSort, int ki, eTypZmiennej tymZmiennej, int dokladnosc)
+        private List<string> DAJ_lstStr_dla_ki(List<Wiersz> lstWynikiNiesortowane, eKierunekSortowania kierSort, int ki, eTypZmiennej typZmiennej, int dokladnosc)
         {
-            List<string> strware = new List<string>();
+            List<string> lstWartosci = new List<string>();
 
 
             foreach (Wiersz wii in lstWynikiNiesortowane)
             {
-                var wwari = wii.DajWartoscDlaKolumny(ki);
+                var wartosc = wii.DajWartoscDlaKolumny(ki);
 
-                if (strware.Any(s => s == wwari) == false)
+                if (lstWartosci.Any(s => s == wartosc) == false)
                 {
-                    strware.Add(wii.DajWartoscDlaKolumny(ki));
+                    lstWartosci.Add(wartosc);
                 }
 
 
 
             }
 
-            switch (tymZmiennej)
+            switch (typZmiennej)
             {
                 case eTypZmiennej.Int:
 
 
-                    List<int> int_strwaria = new List<int>();
+                    List<int> lstInt = new List<int>();
 
-                    foreach (string str in strware)
+                    foreach (string str in lstWartosci)
                     {
-                        double d1 = stringToDouble11(str);
+                        double d1 = stringToDouble(str);
                         int i1 = (int)d1;
-                        if (int_strwaria.Contains(i1) == false)
+                        if (lstInt.Contains(i1) == false)
                         {
-                            int_strwaria.Add(i1);
+                            lstInt.Add(i1);
                         }
                     }
 
-                    int_strwaria.Sort();
+                    lstInt.Sort();
 
-                    strware.Clear();
+                    lstWartosci.Clear();
 
-                    foreach (int intim in int_strwaria)
+                    foreach (int intim in lstInt)
                     {
-                        strware.Add(intim.ToString());
+                        lstWartosci.Add(intim.ToString());
                     }
                     break;
                 case eTypZmiennej.Double:
 
-                    List<double> doubl_strwaria = new List<double>();
-                    foreach (string str in strware)
+                    List<double> lstDouble = new List<double>();
+                    foreach (string str in lstWartosci)
                     {
 
-                        doubl_strwaria.Add(stringToDouble11(str));
+                        lstDouble.Add(stringToDouble(str));
                     }
 
-                    doubl_strwaria.Sort();
-                    strware.Clear();
-                    foreach (double doubl in doubl_strwaria)
+                    lstDouble.Sort();
+                    lstWartosci.Clear();
+                    foreach (double doubl in lstDouble)
                     {
                         string klucz = DoubleToString(doubl, dokladnosc);
-                        if (strware.Contains(klucz) == false)
+                        if (lstWartosci.Contains(klucz) == false)
                         {
-                            strware.Add(klucz);
+                            lstWartosci.Add(klucz);
                         }
                     }
 
                     break;
                 case eTypZmiennej.String:
 
-                    strware.Sort();
+                    lstWartosci.Sort();
 
                     break;
 
@@ -814,10 +802,10 @@ namespace CAD_ZestawienieBlokow.UkladKolumn
             // Descending order is the ascending list reversed.
             if (kierSort == eKierunekSortowania.Malejacy)
             {
-                strware.Reverse();
+                lstWartosci.Reverse();
             }
 
-            return strware;
+            return lstWartosci;
         }
 
         /// <summary>
@@ -832,7 +820,7 @@ namespace CAD_ZestawienieBlokow.UkladKolumn
         /// <summary>
         /// Text that cannot be parsed counts as 0, so such rows group with genuine zeros.
         /// </summary>
-        public double stringToDouble11(string str)
+        public double stringToDouble(string str)
         {
             double wynik = 0;
 
@@ -880,7 +868,7 @@ namespace CAD_ZestawienieBlokow.UkladKolumn
         {
             var wynikiZeStratami = DAJ_lstWynikiZNaglowkami();
 
-            var sb = new global::System.Text.StringBuilder();
+            var sb = new System.Text.StringBuilder();
 
             foreach (var wiersz in wynikiZeStratami)
             {
@@ -941,7 +929,7 @@ namespace CAD_ZestawienieBlokow.UkladKolumn
         /// </summary>
         private ObservableCollection<Wiersz> DAJ_lstWynikiZNaglowkami()
         {
-            ObservableCollection<Wiersz> WW = new ObservableCollection<Wiersz>();
+            ObservableCollection<Wiersz> lstWierszy = new ObservableCollection<Wiersz>();
 
             Wiersz NaglowekNaEcran = new Wiersz();
 
@@ -965,40 +953,23 @@ namespace CAD_ZestawienieBlokow.UkladKolumn
                 NaglowekNaEcran.Cell6 = ColumnSet.LstKolumna[5].Naglowek1;
 
             if (ColumnSet.LstKolumna.Count > 6)
-                NaglowekNaEcran.Cell7 = ColumnSet.LstKolumna[6].Naglowek1
-
-;
+                NaglowekNaEcran.Cell7 = ColumnSet.LstKolumna[6].Naglowek1;
             if (ColumnSet.LstKolumna.Count > 7)
-                NaglowekNaEcran.Cell8 = ColumnSet.LstKolumna[7].Naglowek1
-;
+                NaglowekNaEcran.Cell8 = ColumnSet.LstKolumna[7].Naglowek1;
             if (ColumnSet.LstKolumna.Count > 8)
-                NaglowekNaEcran.Cell9 = ColumnSet.LstKolumna[8].Naglowek1
-
-;
+                NaglowekNaEcran.Cell9 = ColumnSet.LstKolumna[8].Naglowek1;
             if (ColumnSet.LstKolumna.Count > 9)
-                NaglowekNaEcran.Cell10 = ColumnSet.LstKolumna[9].Naglowek1
-
-;
+                NaglowekNaEcran.Cell10 = ColumnSet.LstKolumna[9].Naglowek1;
             if (ColumnSet.LstKolumna.Count > 10)
-                NaglowekNaEcran.Cell11 = ColumnSet.LstKolumna[10].Naglowek1
-
-;
+                NaglowekNaEcran.Cell11 = ColumnSet.LstKolumna[10].Naglowek1;
             if (ColumnSet.LstKolumna.Count > 11)
-                NaglowekNaEcran.Cell12 = ColumnSet.LstKolumna[11].Naglowek1
-
-;
+                NaglowekNaEcran.Cell12 = ColumnSet.LstKolumna[11].Naglowek1;
             if (ColumnSet.LstKolumna.Count > 12)
-                NaglowekNaEcran.Cell13 = ColumnSet.LstKolumna[12].Naglowek1
-
-;
+                NaglowekNaEcran.Cell13 = ColumnSet.LstKolumna[12].Naglowek1;
             if (ColumnSet.LstKolumna.Count > 13)
-                NaglowekNaEcran.Cell14 = ColumnSet.LstKolumna[13].Naglowek1
-
-;
+                NaglowekNaEcran.Cell14 = ColumnSet.LstKolumna[13].Naglowek1;
             if (ColumnSet.LstKolumna.Count > 14)
-                NaglowekNaEcran.Cell15 = ColumnSet.LstKolumna[14].Naglowek1
-
-;
+                NaglowekNaEcran.Cell15 = ColumnSet.LstKolumna[14].Naglowek1;
             if (ColumnSet.LstKolumna.Count > 15)
                 NaglowekNaEcran.Cell16 = ColumnSet.LstKolumna[15].Naglowek1;
 
@@ -1026,40 +997,23 @@ namespace CAD_ZestawienieBlokow.UkladKolumn
                 NaglowekNaRys.Cell6 = ColumnSet.LstKolumna[5].Naglowek2;
 
             if (ColumnSet.LstKolumna.Count > 6)
-                NaglowekNaRys.Cell7 = ColumnSet.LstKolumna[6].Naglowek2
-
-;
+                NaglowekNaRys.Cell7 = ColumnSet.LstKolumna[6].Naglowek2;
             if (ColumnSet.LstKolumna.Count > 7)
-                NaglowekNaRys.Cell8 = ColumnSet.LstKolumna[7].Naglowek2
-;
+                NaglowekNaRys.Cell8 = ColumnSet.LstKolumna[7].Naglowek2;
             if (ColumnSet.LstKolumna.Count > 8)
-                NaglowekNaRys.Cell9 = ColumnSet.LstKolumna[8].Naglowek2
-
-;
+                NaglowekNaRys.Cell9 = ColumnSet.LstKolumna[8].Naglowek2;
             if (ColumnSet.LstKolumna.Count > 9)
-                NaglowekNaRys.Cell10 = ColumnSet.LstKolumna[9].Naglowek2
-
-;
+                NaglowekNaRys.Cell10 = ColumnSet.LstKolumna[9].Naglowek2;
             if (ColumnSet.LstKolumna.Count > 10)
-                NaglowekNaRys.Cell11 = ColumnSet.LstKolumna[10].Naglowek2
-
-;
+                NaglowekNaRys.Cell11 = ColumnSet.LstKolumna[10].Naglowek2;
             if (ColumnSet.LstKolumna.Count > 11)
-                NaglowekNaRys.Cell12 = ColumnSet.LstKolumna[11].Naglowek2
-
-;
+                NaglowekNaRys.Cell12 = ColumnSet.LstKolumna[11].Naglowek2;
             if (ColumnSet.LstKolumna.Count > 12)
-                NaglowekNaRys.Cell13 = ColumnSet.LstKolumna[12].Naglowek2
-
-;
+                NaglowekNaRys.Cell13 = ColumnSet.LstKolumna[12].Naglowek2;
             if (ColumnSet.LstKolumna.Count > 13)
-                NaglowekNaRys.Cell14 = ColumnSet.LstKolumna[13].Naglowek2
-
-;
+                NaglowekNaRys.Cell14 = ColumnSet.LstKolumna[13].Naglowek2;
             if (ColumnSet.LstKolumna.Count > 14)
-                NaglowekNaRys.Cell15 = ColumnSet.LstKolumna[14].Naglowek2
-
-;
+                NaglowekNaRys.Cell15 = ColumnSet.LstKolumna[14].Naglowek2;
             if (ColumnSet.LstKolumna.Count > 15)
                 NaglowekNaRys.Cell16 = ColumnSet.LstKolumna[15].Naglowek2;
 
@@ -1068,15 +1022,15 @@ namespace CAD_ZestawienieBlokow.UkladKolumn
 
 
 
-            WW.Add(NaglowekNaEcran);
-            WW.Add(NaglowekNaRys);
+            lstWierszy.Add(NaglowekNaEcran);
+            lstWierszy.Add(NaglowekNaRys);
 
             foreach (Wiersz wii in lstWyniki)
             {
-                WW.Add(wii);
+                lstWierszy.Add(wii);
             }
 
-            return WW;
+            return lstWierszy;
 
         }
 
@@ -1184,7 +1138,7 @@ namespace CAD_ZestawienieBlokow.UkladKolumn
         /// then deleted and rewritten after renumbering the IDs, so the file always matches the IDs
         /// the grid uses. listUK is replaced with one new row built from that set.
         /// </summary>
-        public void UstawKolekcjeKolumn1(string wersja = "01")
+        public void UstawKolekcjeKolumn(string wersja = "01")
         {
             if (DDZB != null)
             {
@@ -1193,14 +1147,14 @@ namespace CAD_ZestawienieBlokow.UkladKolumn
                     if (item.Nazwa == DDZB.WybranyDaneBloku.Nazwa)
                     {
 
-                        var  naszeLstWierwsje = DAJ_LST_WERSJI();
+                        var lstIstniejacychWersji = DAJ_LST_WERSJI();
 
                         comboBox1.ItemsSource = LstWersjaZestawieniaBloku;
 
                         LstWersjaZestawieniaBloku.Clear();
-                        foreach (var wersjaa in naszeLstWierwsje)
+                        foreach (var istniejacaWersja in lstIstniejacychWersji)
                         {
-                            LstWersjaZestawieniaBloku.Add(wersjaa);
+                            LstWersjaZestawieniaBloku.Add(istniejacaWersja);
                         }
 
                         if(LstWersjaZestawieniaBloku.Count == 0)
@@ -1238,9 +1192,9 @@ namespace CAD_ZestawienieBlokow.UkladKolumn
                             ColumnSet = new KolekcjaKolumn(DDZB.WybranyDaneBloku.LstAtrybutow);
                         }
                         try { File.Delete(sciezkaDoPlikuWymiany); }
-                        catch (global::System.Exception erty)
+                        catch (System.Exception ex)
                         {
-                            Console.WriteLine("The deletion failed: {0}", erty.Message);
+                            Console.WriteLine("The deletion failed: {0}", ex.Message);
                         }
 
                         UstawIdDoKolumnPoKolei();
@@ -1397,7 +1351,7 @@ namespace CAD_ZestawienieBlokow.UkladKolumn
                 iKol_i++;
             }
 
-            var ppppp = new ObservableCollection<Kolumna>();
+            var posortowaneKolumny = new ObservableCollection<Kolumna>();
 
             foreach (var indx in pr)
             {
@@ -1405,15 +1359,15 @@ namespace CAD_ZestawienieBlokow.UkladKolumn
                 if (indx < 99)
                 {
                     Kolumna kol = DajKolumneZ_kolKol(indx);
-                    ppppp.Add(kol);
+                    posortowaneKolumny.Add(kol);
                 }
             }
 
             ColumnSet.LstKolumna.Clear();
 
-            foreach (var pppp in ppppp)
+            foreach (var kolumna in posortowaneKolumny)
             {
-                ColumnSet.LstKolumna.Add(pppp);
+                ColumnSet.LstKolumna.Add(kolumna);
             }
 
             UstawWidocznoscPodgladuIPrzyciskowEksportu(false);
@@ -1436,7 +1390,7 @@ namespace CAD_ZestawienieBlokow.UkladKolumn
         /// </summary>
         ObservableCollection<string> DajListeWartosciDlaKolumny(int iNrKol)
         {
-            ObservableCollection<string> DLG = new ObservableCollection<string>();
+            ObservableCollection<string> lstWartosci = new ObservableCollection<string>();
 
             lstWynikiBezFiltrowania = DajLstWynikiBezFiltrowania();
 
@@ -1444,15 +1398,15 @@ namespace CAD_ZestawienieBlokow.UkladKolumn
             {
                 string wart = wiersz.DajWartoscDlaKolumny(iNrKol);
 
-                if (DLG.Contains(wart,StringComparer.Ordinal) == false)
+                if (lstWartosci.Contains(wart,StringComparer.Ordinal) == false)
                 {
-                    DLG.Add(wart);
+                    lstWartosci.Add(wart);
                 }
 
 
             }
 
-            return DLG;
+            return lstWartosci;
 
 
         }
@@ -1464,12 +1418,12 @@ namespace CAD_ZestawienieBlokow.UkladKolumn
 
             // This starting value is replaced when a column with the given ID is found. LstKolumna
             // must not be empty here.
-            Kolumna zminajOgonCo = ColumnSet.LstKolumna[0];
+            Kolumna zmienianaKolumna = ColumnSet.LstKolumna[0];
             foreach (var item in ColumnSet.LstKolumna)
             {
                 if ((int)item.IDKolumny == intIDKol)
                 {
-                    zminajOgonCo = item;
+                    zmienianaKolumna = item;
                     iKolejnoscSortowania = item.KolejnoscSortowania;
                     break;
                 }
@@ -1494,7 +1448,7 @@ namespace CAD_ZestawienieBlokow.UkladKolumn
                 foreach (var kolumna in ColumnSet.LstKolumna)
                 {
                     var nr1 = (int)kolumna.IDKolumny;
-                    if (kolumna == zminajOgonCo)
+                    if (kolumna == zmienianaKolumna)
                     {
                         kolumna.KolejnoscSortowania = iKolejnoscSortowaniaPom;
                         listUK[0].UstawKolejnoscSortowaniaDla(nr1, kolumna.KolejnoscSortowania);
@@ -1543,9 +1497,9 @@ namespace CAD_ZestawienieBlokow.UkladKolumn
         /// </summary>
         void ZmienDisplayIndexWidocznychKolumn(List<int> lstIntDispIndex)
         {
-            int intColInt1 = 1;
+            int pozycjaWidocznej = 1;
 
-            int int_16_know_visible = 16;
+            int pozycjaUkrytej = 16;
 
             foreach (var item in lstIntDispIndex)
             {
@@ -1555,15 +1509,15 @@ namespace CAD_ZestawienieBlokow.UkladKolumn
 
                 if(doZmiany.Visibility == Visibility.Hidden)
                 {
-                    dataGrid.Columns[item].DisplayIndex = int_16_know_visible;
-                    int_16_know_visible--;
+                    dataGrid.Columns[item].DisplayIndex = pozycjaUkrytej;
+                    pozycjaUkrytej--;
                 }
                 else
                 {
-                    if (intColInt1 < 17)
-                        dataGrid.Columns[item].DisplayIndex = intColInt1;
+                    if (pozycjaWidocznej < 17)
+                        dataGrid.Columns[item].DisplayIndex = pozycjaWidocznej;
 
-                    intColInt1++;
+                    pozycjaWidocznej++;
                 }
 
             }
@@ -1592,11 +1546,11 @@ namespace CAD_ZestawienieBlokow.UkladKolumn
 
             int NrPowtorzenia = 1;
 
-            foreach (DaneBloku boi in DDZB.LstDaneWszystkichBlokow)
+            foreach (DaneBloku blok in DDZB.LstDaneWszystkichBlokow)
             {
-                if (boi.Nazwa == DDZB.WybranyDaneBloku.Nazwa)
+                if (blok.Nazwa == DDZB.WybranyDaneBloku.Nazwa)
                 {
-                    lstWynikiBezFiltrowania.Add(new Wiersz(ColumnSet, boi, lstNrWK, NrPowtorzenia, false));
+                    lstWynikiBezFiltrowania.Add(new Wiersz(ColumnSet, blok, lstNrWK, NrPowtorzenia, false));
 
                     NrPowtorzenia++;
                 }
@@ -1621,7 +1575,7 @@ namespace CAD_ZestawienieBlokow.UkladKolumn
                     if(comboBox1.SelectedItem.ToString() != WybranaWersjaZestawieniaBloku)
                     {
                         ZapiszUstawieniaDoPliku();
-                        UstawKolekcjeKolumn1(comboBox1.SelectedItem.ToString());
+                        UstawKolekcjeKolumn(comboBox1.SelectedItem.ToString());
                         UstawWidocznoscPodgladuIPrzyciskowEksportu(false);
 
                         ZmianaWariantu.Invoke("", "");
@@ -1638,7 +1592,7 @@ namespace CAD_ZestawienieBlokow.UkladKolumn
         {
 
             ZapiszUstawieniaDoPliku();
-            UstawKolekcjeKolumn1(DAJ_PIERWSZA_WALNA_WERSJE());
+            UstawKolekcjeKolumn(DAJ_PIERWSZA_WALNA_WERSJE());
             UstawWidocznoscPodgladuIPrzyciskowEksportu(false);
             ZmianaWariantu.Invoke("", "");
 
@@ -1646,9 +1600,9 @@ namespace CAD_ZestawienieBlokow.UkladKolumn
 
         private void ButtonU_Click(object sender, RoutedEventArgs e)
         {
-            string bb = UsunPlikWersji();
+            string wersja = UsunPlikWersji();
 
-            UstawKolekcjeKolumn1(bb);
+            UstawKolekcjeKolumn(wersja);
             UstawWidocznoscPodgladuIPrzyciskowEksportu(false);
             ZmianaWariantu.Invoke("", "");
         }
@@ -1685,19 +1639,19 @@ namespace CAD_ZestawienieBlokow.UkladKolumn
 
                 bool wykryto_usunieta = false;
 
-                foreach (string web in lstVersion)
+                foreach (string wersja in lstVersion)
                 {
                     if (wykryto_usunieta)
                     {
-                        string sciezkaDoPliku = Rejestry.DajSciezkeDoPlikuWymianyDlaAktualnegoBloku(DDZB.WybranyDaneBloku.Nazwa, web);
+                        string sciezkaDoPliku = Rejestry.DajSciezkeDoPlikuWymianyDlaAktualnegoBloku(DDZB.WybranyDaneBloku.Nazwa, wersja);
 
                         if (File.Exists(sciezkaDoPliku))
                         {
-                            return web;
+                            return wersja;
                         }
                     }
 
-                    else if (WybranaWersjaZestawieniaBloku == web)
+                    else if (WybranaWersjaZestawieniaBloku == wersja)
                     {
                         wykryto_usunieta = true;
                     }
