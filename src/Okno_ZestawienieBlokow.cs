@@ -21,7 +21,7 @@ namespace CAD_ZestawienieBlokow
         {
             ucwpF_ZestawienieBlokow1.BlockListData = obiektZDanymi;
             ucwpF_UkladKolumn1.DDZB = obiektZDanymi;           
-            obiektZDanymi.DaneZmieniono += Metoda1;
+            obiektZDanymi.DaneZmieniono += UstawUkladKolumnPoZmianieBloku;
             ucwpF_UkladKolumn1.PokazanoWyniki += WUserControlZUklademKolumPokazanoWyniki;
             ucwpF_UkladKolumn1.ZmianaWariantu += ZmianaSzerokosciOknaPoZmianieWariantuUkladuKolumn;
             ucwpF_UkladKolumn1.UkryjOkno += UKRYJ_OKNO;
@@ -33,7 +33,7 @@ namespace CAD_ZestawienieBlokow
         /// "01", no preview or export buttons, and resizes the window to the layout's width and 600
         /// high.
         /// </summary>
-        private void Metoda1(string x, string y )
+        private void UstawUkladKolumnPoZmianieBloku(string x, string y )
         {
             if (x == "")
             {
